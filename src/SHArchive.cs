@@ -1,0 +1,426 @@
+using System;
+using System.Text;
+using System.Windows.Forms;
+using System.IO;
+
+namespace SecretHolder
+{  
+    public class SHArchive
+    {
+        FreezeInfo ProgressForm;
+
+        /// <summary>
+        /// アーカイブ記録用ファイルを作ります。
+        /// </summary>
+        /// <param name="TargetPath">保存先</param>
+        public static void NullFileCreate(string TargetPath)
+        {
+            Stream TTargetStream = File.Open(TargetPath, FileMode.Create);
+            TTargetStream.WriteByte(90);
+            TTargetStream.WriteByte(80);
+            TTargetStream.WriteByte(166);
+            TTargetStream.WriteByte(206);
+
+            for (int a = 0; a < 16; a++)
+            {
+                TTargetStream.WriteByte(0);
+            }
+            TTargetStream.Close();
+            TTargetStream.Dispose();
+        }
+        /// <summary>
+        /// アーカイブ記録用ファイルに圧縮ファイルを記録するモジュールです。
+        /// </summary>
+        /// <param name="TargetObject">ターゲットファイルです。</param>
+        /// <param name="SaveToPath">保存先ファイルのパスです。</param>
+        public bool ExtactObject(string[] TargetObject, string SaveToPath)
+        {
+            ProgressForm = new FreezeInfo ();
+
+            ProgressForm.SetTitles(false);
+            ProgressForm.SetProgress(1, 0, 0, 0);
+            ProgressForm.Show();
+
+            int SearchForder = 0;
+
+            int BaseInt = 0;
+            //圧縮するファイルとフォルダの計算
+            long FileLong = 0;
+
+            byte[] TBuffer;
+            string[] TFilePath;
+
+            //ファイルとフォルダのパスの書き込み
+            long H = 0;
+            Stream SaveStream = File.Open(SaveToPath, FileMode.Create);
+            TBuffer = new byte[] { 90, 80, 166, 206 };
+            SaveStream.Write(TBuffer, 0, 4);//ヘッダー書き込み
+            //展開しようとするファイルがあるかどうか検索
+            for (; SearchForder < TargetObject.Length; SearchForder++)
+            {
+                if (Directory.Exists(TargetObject[SearchForder]) == true)
+                {
+                    FileLong += 1;
+                    
+                    try
+                    {
+                        //対象となるのは、FileとForder
+                        TFilePath = Directory.GetDirectories(TargetObject[SearchForder],"*",SearchOption.AllDirectories);
+                    }
+                    catch
+                    {
+                        MessageBox.Show("失敗しました。指定されたフォルダの中に不明なフォルダがあります。面倒ですが、大きく一つのフォルダと圧縮するのではなく、一つ一つ圧縮してください。");
+                        SaveStream.Close();
+                        ProgressForm.Close();
+                        return false;
+                    }
+                    
+                    FileLong += TFilePath.Length;
+                }
+            }
+            SearchForder = 0;
+            ////レコード数を書き込み
+            SaveStream.Write(BitConverter.GetBytes(FileLong), 0, 8);
+            for (; SearchForder < TargetObject.Length; SearchForder++)
+            {
+                if (Directory.Exists(TargetObject[SearchForder]) == true)
+                {
+                    BaseInt = BaseStrLong(TargetObject[SearchForder]);
+                    TBuffer = System.Text.Encoding.Default.GetBytes(TargetObject[SearchForder].Substring(BaseInt));
+                    SaveStream.Write(BitConverter.GetBytes(TBuffer.Length), 0, 4);//文字列の長さを書き込み、
+                    SaveStream.Write(TBuffer, 0, TBuffer.Length);
+                    TFilePath = Directory.GetDirectories(TargetObject[SearchForder], "*", SearchOption.AllDirectories);//ファイル名取得
+                    H = 0;
+
+                    for (; H < TFilePath.Length; H++)//ファイル保存ループ
+                    {
+                        TBuffer = System.Text.Encoding.Default.GetBytes(TFilePath[H].Substring(BaseInt));
+                        SaveStream.Write(BitConverter.GetBytes(TBuffer.Length), 0, 4);//文字列の長さを書き込み、
+                        SaveStream.Write(TBuffer, 0, TBuffer.Length);                        
+                    }
+                }
+            }
+            TBuffer = null;
+            H = 0;
+            TFilePath = null;
+            BaseInt = 0;
+            SearchForder = 0;
+
+            //データの記録を開始
+            //レコード数のアップ
+            Stream TargetStream;
+            
+            long TFileOutPut = 0 , TProgress = 0 ;
+
+            //ファイルとフォルダの計算
+            for (; SearchForder < TargetObject.Length; SearchForder++)
+            {
+                if (File.Exists(TargetObject[SearchForder]))
+                {//存在したら
+                    TFileOutPut +=1 ;
+                }
+                else
+                {//なければフォルダ
+                    TFileOutPut += Directory.GetFiles(TargetObject[SearchForder], "*", SearchOption.AllDirectories).Length;
+                }
+            }
+            SaveStream.Write(BitConverter.GetBytes(TFileOutPut), 0, 8);
+
+
+            SearchForder = 0;
+            for (; SearchForder < TargetObject.Length; SearchForder++)
+            {
+                if (File.Exists(TargetObject[SearchForder]))
+                {//存在したら
+                    ProgressForm.SettxtProgressText(TargetObject[SearchForder]);
+                    ProgressForm.SetProgress(TFileOutPut, TProgress, 0, 0);
+
+                    BaseInt = BaseStrLong(TargetObject[SearchForder]);//相対パス決定用整数
+                    TBuffer = System.Text.Encoding.Default.GetBytes(TargetObject[SearchForder].Substring(BaseInt));
+                    SaveStream.Write(BitConverter.GetBytes(TBuffer.Length), 0, 4);//文字列の長さを書き込み、
+                    SaveStream.Write(TBuffer, 0, TBuffer.Length);
+
+                    //ファイル名出力後ファイルデータ記録
+                    try
+                    {
+                        TargetStream = File.Open(TargetObject[SearchForder], FileMode.Open, FileAccess.Read);
+                    }
+                    catch
+                    {
+                        TargetStream = File.Open(TargetObject[SearchForder], FileMode.Open, FileAccess.Read, FileShare.ReadWrite);
+                    }
+                    SaveStream.Write(BitConverter.GetBytes(TargetStream.Length), 0, 8);// ファイルの大きさをあらかじめ記録しておく
+                    while (TargetStream.Position < TargetStream.Length)
+                    {
+                        
+                        if (TargetStream.Length - TargetStream.Position >= 5242880)
+                        {//5M以上残っている場合
+                            TBuffer = new byte[5242880];
+                            TargetStream.Read(TBuffer, 0, 5242880);
+                        }
+                        else
+                        {
+                            TBuffer = new byte[TargetStream.Length - TargetStream.Position];
+                            TargetStream.Read(TBuffer, 0, (int)(TargetStream.Length - TargetStream.Position));
+                        }
+                        SaveStream.Write(TBuffer, 0, TBuffer.Length);
+                        ProgressForm.SetProgress(TFileOutPut, TProgress, TargetStream.Length, TargetStream.Position);
+                        Application.DoEvents();
+                        TBuffer = null;
+                    }
+                    TargetStream.Close();
+                    H += 1;//フォルダの出力用に加算
+                }
+                else
+                {//フォルダ
+                    BaseInt = BaseStrLong(TargetObject[SearchForder]);//相対パス決定用整数
+                    H = 0;//逐次加算して、最後保存するファイル数が一致したら終了する
+                    TFilePath = Directory.GetFiles(TargetObject[SearchForder], "*", SearchOption.AllDirectories);
+                    //ファイル名出力後ファイルデータ記録
+                    while (H < TFilePath.Length)
+                    {
+                        ProgressForm.SettxtProgressText(TFilePath[H]);
+                        ProgressForm.SetProgress(TFileOutPut, TProgress, 0, 0);
+
+                        TBuffer = System.Text.Encoding.Default.GetBytes(TFilePath[H].Substring(BaseInt));
+                        SaveStream.Write(BitConverter.GetBytes(TBuffer.Length), 0, 4);//文字列の長さを書き込み、
+                        SaveStream.Write(TBuffer, 0, TBuffer.Length);
+                        try
+                        {
+                            TargetStream = File.Open(TFilePath[H], FileMode.Open, FileAccess.Read);
+                        }
+                        catch
+                        {
+                            TargetStream = File.Open(TFilePath[H], FileMode.Open, FileAccess.Read, FileShare.ReadWrite);
+                        }
+                        SaveStream.Write(BitConverter.GetBytes(TargetStream.Length), 0, 8);
+                        while (TargetStream.Position < TargetStream.Length)
+                        {
+                            if (TargetStream.Length - TargetStream.Position >= 5242880)
+                            {//5M以上残っている場合
+                                TBuffer = new byte[5242880];
+                                TargetStream.Read(TBuffer, 0, 5242880);
+                            }
+                            else
+                            {
+                                TBuffer = new byte[TargetStream.Length - TargetStream.Position];
+                                TargetStream.Read(TBuffer, 0, (int)(TargetStream.Length - TargetStream.Position));
+                            }
+                            SaveStream.Write(TBuffer, 0, TBuffer.Length);
+                            TBuffer = null;
+                        }
+                        TargetStream.Close();
+                        H += 1;
+                        ProgressForm.SetProgress(TFileOutPut, TProgress, TFilePath.Length, H);
+                        Application.DoEvents();
+                    }
+                    
+                }
+                TProgress += 1;
+            }
+            SaveStream.Close();
+            
+            ProgressForm.Close();
+            return true;
+        }     
+        /// <summary>
+        /// アーカイブ記録用ファイル(以下エントリ・チャンク)を展開するモジュールです。
+        /// </summary>
+        /// <param name="TargetFile">ターゲットファイルです。</param>
+        /// <param name="MadePath">展開先の親フォルダです。</param>
+        public void UnExtactFile(string TargetFile,string MadePath)
+        {
+            ProgressForm = new FreezeInfo();
+
+            ProgressForm.SetTitles(true);
+            ProgressForm.SetProgress(1,0,0,0);
+            ProgressForm.Show();
+
+
+            string SetMadePath ;
+
+            //展開先の文字列チェック
+            //\が最後についてない場合つける。ついている場合そのままで
+            if (MadePath.Substring(MadePath.Length - 1) == @"\")
+            {
+                SetMadePath = MadePath;
+            }
+            else
+            {
+                SetMadePath = MadePath + @"\";
+            }
+
+            Stream ArchiveFile;
+            try
+            {
+                ArchiveFile = File.Open(TargetFile, FileMode.Open, FileAccess.Read);
+            }
+            catch
+            {
+                ArchiveFile = File.Open(TargetFile, FileMode.Open, FileAccess.Read, FileShare.ReadWrite);
+            }
+            Stream TExtactStream;
+            long i = 0;
+            long TFileLength = 0;
+
+            byte[] buffer = new byte[4];
+            ArchiveFile.Read(buffer, 0, 4);
+            if (buffer[0] != 90 || buffer[1] != 80 || buffer[2] != 166 || buffer[3] != 206)
+            {
+                MessageBox.Show("展開しようとしているファイルの破損");
+                ArchiveFile.Close();
+                ProgressForm.Close();
+                return;
+            }
+            if (Directory.Exists(MadePath) == false)
+            {//フォルダが存在しなかった場合
+                try
+                {
+                    Directory.CreateDirectory(MadePath);
+                }
+                catch
+                {
+                }
+            }
+            string BaseFullPath;
+            try
+            {
+                BaseFullPath = Path.GetFullPath(SetMadePath);
+            }
+            catch
+            {
+                BaseFullPath = SetMadePath;
+            }
+            string TFilePath = "";
+
+            //フォルダ作成ループ
+            //ファイル数取得
+            buffer = new byte[8];
+            ArchiveFile.Read(buffer, 0, 8);
+            TFileLength = BitConverter.ToInt64(buffer, 0);
+            //フォルダ再生成ループ
+            int buffingint = 0;
+            for (; i < TFileLength; i++)
+            {
+                //レコード所得
+                buffer = new byte[4];
+                ArchiveFile.Read(buffer, 0, 4);
+                buffingint = BitConverter.ToInt32(buffer, 0);
+                buffer = new byte[buffingint];
+                ArchiveFile.Read(buffer, 0, (int)(buffingint));
+                try
+                {
+                    TFilePath = System.Text.Encoding.Default.GetString(buffer);
+                    if (IsInsideFolder(BaseFullPath, SetMadePath + TFilePath))
+                    {
+                        Directory.CreateDirectory(SetMadePath + TFilePath);
+                    }
+                }
+                catch
+                {
+                }
+            }
+            TFilePath = "";
+            TFileLength = 0;
+            i = 0;
+            buffer = null;
+
+            long BuffingInt64 = 0;
+            long RecordNumber = 0;
+
+            //あらかじめファイル数を取得
+            buffer = new byte[8];
+            ArchiveFile.Read(buffer, 0, 8);
+            RecordNumber = BitConverter.ToInt64(buffer, 0);
+            buffer = null;
+
+            //ファイル数を取得後展開を開始
+            while (ArchiveFile.Position < ArchiveFile.Length)
+            {
+                //レコード取得
+                buffer = new byte[4];
+                ArchiveFile.Read(buffer, 0, 4);
+                TFileLength = BitConverter.ToInt32(buffer, 0);
+                buffer = new byte[TFileLength];
+                ArchiveFile.Read(buffer, 0, (int)(TFileLength));
+
+                TFilePath = SetMadePath + System.Text.Encoding.Default.GetString(buffer);
+                ProgressForm.SettxtProgressText(TFilePath);
+                BuffingInt64 += 1; //頭かく数
+                ProgressForm.SetProgress(RecordNumber, BuffingInt64, 0, 0);
+                                
+                //ファイルデータの長さを取得
+                buffer = new byte[8];
+                ArchiveFile.Read(buffer, 0, 8);
+                TFileLength = BitConverter.ToInt64(buffer, 0);
+                if (!IsInsideFolder(BaseFullPath, TFilePath))
+                {
+                    if (TFileLength > 0)
+                    {
+                        ArchiveFile.Seek(TFileLength, SeekOrigin.Current);
+                    }
+                    continue;
+                }
+                try
+                {
+                    TExtactStream = File.Open(TFilePath, FileMode.Create);
+
+                    i = 0;
+                    while (i < TFileLength)
+                    {
+                        if (TFileLength - i >= (long)(5242880))
+                        {//5M以上の場合
+                            buffer = new byte[5242880];
+                        }
+                        else
+                        {//5Mより下の場合
+                            buffer = new byte[TFileLength - i];
+                        }
+                        ArchiveFile.Read(buffer, 0, buffer.Length);
+                        TExtactStream.Write(buffer, 0, buffer.Length);
+                        ProgressForm.SetProgress(RecordNumber, BuffingInt64, TFileLength, i);
+                        i += buffer.Length;
+                        buffer = null;
+                    }
+                    TExtactStream.Close();
+                }
+                catch
+                {
+                    MessageBox.Show("ファイルが使用されているため、要求された作業を続行できません。\n「" + TFilePath + "」にアクセスできません");
+                }
+            }
+
+
+            ArchiveFile.Close();
+            ProgressForm.Close();
+        }
+        /// <summary>
+        /// 渡された文字列が何文字プラスされているか返します
+        /// </summary>
+        /// <param name="TargetFullPath">調査する文字列</param>
+        private static bool IsInsideFolder(string BaseFullPath, string TargetPath)
+        {
+            try
+            {
+                string FullPath = Path.GetFullPath(TargetPath);
+                return FullPath.StartsWith(BaseFullPath, StringComparison.OrdinalIgnoreCase);
+            }
+            catch
+            {
+                return false;
+            }
+        }
+        public static int BaseStrLong(string TargetFullPath)
+        { 
+            string[] TFNPath = TargetFullPath.Split(new char[]{'\\'});
+
+            int i = 0;
+            int Long = 0;
+            for (; i < TFNPath.Length - 1; i++)
+            {
+                Long += TFNPath[i].Length + 1;
+            }
+            return Long;
+        }
+    }    
+}
