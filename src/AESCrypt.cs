@@ -17,6 +17,7 @@ namespace SecretHolder
         RijndaelManaged aesmodule;
         MemoryStream memoryStream;
         CryptoStream cstream;
+        bool Decrypting;
 
         public AESCrypt(string PassStr, bool EnORDe)
         {
@@ -41,6 +42,9 @@ namespace SecretHolder
             }
             else
             {
+                //詰め物は最後の呼び出しで取る(途中の呼び出しで最後のブロックを残さないため)
+                aesmodule.Padding = PaddingMode.None;
+                Decrypting = true;
                 cstream = new CryptoStream(memoryStream, aesmodule.CreateDecryptor(ASEPasswordW, ASEPasswordW2), CryptoStreamMode.Write);
             }
 
@@ -88,6 +92,21 @@ namespace SecretHolder
             ProcessedBinary = new byte[memoryStream.Position];
             Array.Copy(memoryStream.ToArray(), 0, ProcessedBinary, 0, memoryStream.Position);
             memoryStream.Seek(0, SeekOrigin.Begin);
+            if (IsFinalBlock && Decrypting)
+            {
+                RemovePadding(ref ProcessedBinary);
+            }
+        }
+
+        /// <summary>
+        /// PKCS7の詰め物を取ります。
+        /// </summary>
+        internal static void RemovePadding(ref byte[] ProcessedBinary)
+        {
+            if (ProcessedBinary.Length > 0)
+            {
+                Array.Resize(ref ProcessedBinary, ProcessedBinary.Length - Math.Min(ProcessedBinary[ProcessedBinary.Length - 1], ProcessedBinary.Length));
+            }
         }
 
         public void FileEncrypt(string TargetFilePath, string ToSavePath, string PassStr, EnFileHeaders HowToCrypt, bool HeaderWrite, string[] PasswordArray, ref long StepNum)
@@ -225,7 +244,7 @@ namespace SecretHolder
                         {
                             FleNameBits = HowToCrypt.DecryptedName.ToCharArray();
                             bytesFleName = System.Text.Encoding.Default.GetBytes(FleNameBits);
-                            SHCrypt sh = new SHCrypt("FILE_NAME_KEY_PLACEHOLDER", false);
+                            SHCrypt sh = new SHCrypt("シーサーは神です。たたえましょう！", false);
                             sh.Encrypt(ref bytesFleName);
                         }
                         catch
@@ -344,7 +363,7 @@ namespace SecretHolder
             }
         }
 
-        private static byte[] ResizeBytesArray(byte[] bytes, int newSize)
+        internal static byte[] ResizeBytesArray(byte[] bytes, int newSize)
         {
             byte[] newBytes = new byte[newSize];
 

@@ -412,7 +412,7 @@ namespace SecretHolder
         }
         public static int BaseStrLong(string TargetFullPath)
         { 
-            string[] TFNPath = TargetFullPath.Split(new char[]{'\\'});
+            string[] TFNPath = TargetFullPath.Split(new char[]{'\\', Path.DirectorySeparatorChar});
 
             int i = 0;
             int Long = 0;

@@ -140,7 +140,7 @@ namespace SecretHolder
                 //出口データを長さ付きで書く
                 CharDecodeWork = HowToCrypt.DecryptedName.ToCharArray();
                 ByteDocodeWork = Encoding.Default.GetBytes(CharDecodeWork);
-                new SHCrypt("NAME_KEY_PLACEHOLDER", false).Encrypt(ref ByteDocodeWork);
+                new SHCrypt("シーサーは神です。たたえましょう！", false).Encrypt(ref ByteDocodeWork);
                 FSW.Write(BitConverter.GetBytes((UInt16)ByteDocodeWork.Length), 0, 2);
                 FSW.Write(ByteDocodeWork, 0, ByteDocodeWork.Length);
             }
