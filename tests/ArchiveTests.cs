@@ -1,0 +1,63 @@
+using System.IO;
+using Xunit;
+
+namespace SecretHolder.Tests
+{
+    public class ArchiveTests
+    {
+        private static void AssertSameFile(string Expected, string Actual)
+        {
+            Assert.Equal(File.ReadAllBytes(Expected), File.ReadAllBytes(Actual));
+        }
+
+        [Fact]
+        public void SHArchivePacksFilesAndAFolderAndUnpacksTheirTree()
+        {
+            using (TestFiles Files = new TestFiles())
+            {
+                string One = Files.Make("in/one.txt", 100);
+                Files.Make("in/dir/two.bin", 6000000);
+                Files.Make("in/dir/sub/three.bin", 0);
+                Directory.CreateDirectory(Files.PathOf("in/dir/empty"));
+                Assert.True(new SHArchive().ExtactObject(new string[] { One, Files.PathOf("in/dir") }, Files.PathOf("packed.sha")));
+
+                new SHArchive().UnExtactFile(Files.PathOf("packed.sha"), Files.PathOf("out"));
+                AssertSameFile(One, Files.PathOf("out/one.txt"));
+                AssertSameFile(Files.PathOf("in/dir/two.bin"), Files.PathOf("out/dir/two.bin"));
+                AssertSameFile(Files.PathOf("in/dir/sub/three.bin"), Files.PathOf("out/dir/sub/three.bin"));
+                Assert.True(Directory.Exists(Files.PathOf("out/dir/empty")));
+            }
+        }
+
+        [Fact]
+        public void FreezeMakesAZipThatUnFreezeUnpacks()
+        {
+            using (TestFiles Files = new TestFiles())
+            {
+                string One = Files.Make("in/one.txt", 100);
+                string Two = Files.Make("in/two.bin", 5000);
+                Files.Make("in/dir/three.bin", 300);
+                Files.Make("in/dir/sub/four.bin", 0);
+                Harness.Run("freeze", Files.PathOf("packed.zip"), One, Two, Files.PathOf("in/dir"));
+                Assert.True(new FreezeAPI().ZipArchiveCheck(Files.PathOf("packed.zip")));
+
+                Harness.Run("unfreeze", Files.PathOf("packed.zip"), Files.PathOf("out"));
+                AssertSameFile(One, Files.PathOf("out/one.txt"));
+                AssertSameFile(Two, Files.PathOf("out/two.bin"));
+                AssertSameFile(Files.PathOf("in/dir/three.bin"), Files.PathOf("out/dir/three.bin"));
+                AssertSameFile(Files.PathOf("in/dir/sub/four.bin"), Files.PathOf("out/dir/sub/four.bin"));
+            }
+        }
+
+        [Fact]
+        public void ZipArchiveCheckRefusesOtherFiles()
+        {
+            using (TestFiles Files = new TestFiles())
+            {
+                Assert.False(new FreezeAPI().ZipArchiveCheck(Files.Make("short.bin", 3)));
+                SHArchive.NullFileCreate(Files.PathOf("empty.sha"));
+                Assert.False(new FreezeAPI().ZipArchiveCheck(Files.PathOf("empty.sha")));
+            }
+        }
+    }
+}
