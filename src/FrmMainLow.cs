@@ -61,16 +61,19 @@ namespace SecretHolder
         }
 
         /// <summary>
-        /// 入力されたパスワードを、空欄を除いて順に返します。
+        /// 入力されたパスワードを、空欄を除いて順に返します。各段の暗号はModesに入れます。
         /// </summary>
-        private string[] GivenPasswords()
+        private string[] GivenPasswords(byte[] Modes)
         {
+            TextBox[] PasswordBoxes = new TextBox[] { txtPassword1, txtPassword2, txtPassword3 };
+            ComboBox[] ModeBoxes = new ComboBox[] { cmbMode1, cmbMode2, cmbMode3 };
             List<string> Passwords = new List<string>();
-            foreach (TextBox PasswordBox in new TextBox[] { txtPassword1, txtPassword2, txtPassword3 })
+            for (int i = 0; i < PasswordBoxes.Length; i++)
             {
-                if (PasswordBox.Text != "")
+                if (PasswordBoxes[i].Text != "")
                 {
-                    Passwords.Add(PasswordBox.Text);
+                    Modes[Passwords.Count] = (byte)ModeBoxes[i].SelectedIndex;
+                    Passwords.Add(PasswordBoxes[i].Text);
                 }
             }
             return Passwords.ToArray();
@@ -90,23 +93,24 @@ namespace SecretHolder
                 ShowMessage("パスワードを入力してください。");
                 return;
             }
-            string[] Passwords = GivenPasswords();
+            byte[] Modes = new byte[3];
+            string[] Passwords = GivenPasswords(Modes);
             string[] Targets = TargetList();
 
             if (chkFileGroup.Checked == true && Targets.Length > 0)
             {
-                EncryptPacked(Targets, Targets[0], Passwords);
+                EncryptPacked(Targets, Targets[0], Passwords, Modes);
                 return;
             }
             foreach (string Target in Targets)
             {
                 if (Directory.Exists(Target) == true)
                 {
-                    EncryptPacked(new string[] { Target }, Target, Passwords);
+                    EncryptPacked(new string[] { Target }, Target, Passwords, Modes);
                 }
                 else
                 {
-                    EncryptObject(Target, Target + ".shx", Path.GetFileName(Target), false, Passwords);
+                    EncryptObject(Target, Target + ".shx", Path.GetFileName(Target), false, Passwords, Modes);
                 }
             }
         }
@@ -114,7 +118,7 @@ namespace SecretHolder
         /// <summary>
         /// 対象を一つのファイルにまとめてから暗号化し、まとめたファイルは消します。
         /// </summary>
-        private void EncryptPacked(string[] Targets, string BaseName, string[] Passwords)
+        private void EncryptPacked(string[] Targets, string BaseName, string[] Passwords, byte[] Modes)
         {
             string PackedPath = BaseName + ".sha";
             if (FileSystemAPI.WriteAble(Path.GetDirectoryName(Path.GetFullPath(BaseName)), true) == false)
@@ -126,11 +130,11 @@ namespace SecretHolder
             {
                 return;
             }
-            EncryptObject(PackedPath, BaseName + ".shx", Path.GetFileName(PackedPath), true, Passwords);
+            EncryptObject(PackedPath, BaseName + ".shx", Path.GetFileName(PackedPath), true, Passwords, Modes);
             File.Delete(PackedPath);
         }
 
-        private void EncryptObject(string Target, string SavePath, string Name, bool FileGroup, string[] Passwords)
+        private void EncryptObject(string Target, string SavePath, string Name, bool FileGroup, string[] Passwords, byte[] Modes)
         {
             string SaveFolder = Path.GetDirectoryName(Path.GetFullPath(SavePath));
             if (FileSystemAPI.WriteAble(SaveFolder, true) == false)
@@ -145,7 +149,7 @@ namespace SecretHolder
             Header.NAbleIfFalt = chkNAbleIfFalt.Checked;
             Header.ODT = new OriginalDateTime(DateTime.Now);
             Header.LoopNum = (byte)Passwords.Length;
-            Header.AESMode = new byte[3] { (byte)cmbMode1.SelectedIndex, (byte)cmbMode2.SelectedIndex, (byte)cmbMode3.SelectedIndex };
+            Header.AESMode = Modes;
             Header.CBCNum = new byte[3] { 16, 16, 16 };
             Header.CalDo = new bool[3] { true, true, true };
             Header.ShuffleDo = new bool[3] { true, true, true };
@@ -160,7 +164,7 @@ namespace SecretHolder
 
         public void DecryptTargets()
         {
-            string[] Given = GivenPasswords();
+            string[] Given = GivenPasswords(new byte[3]);
             foreach (string Target in TargetList())
             {
                 if (File.Exists(Target) == false || HeaderTool.EnFileCheck(Target) == false)
