@@ -63,24 +63,31 @@ namespace SecretHolder.Tests
             }
         }
 
+        private delegate void Crypt(ref byte[] TargetBinary);
+
+        private static void AssertGivesTheBytesBack(int Length, Crypt Encrypt, Crypt Decrypt)
+        {
+            using (TestFiles Files = new TestFiles())
+            {
+                byte[] Original = Files.Bytes(Length);
+                byte[] Work = (byte[])Original.Clone();
+                Encrypt(ref Work);
+                if (Length > 0)
+                {
+                    Assert.NotEqual(Original, Work);
+                }
+                Decrypt(ref Work);
+                Assert.Equal(Original, Work);
+            }
+        }
+
         [Theory]
         [InlineData(0)]
         [InlineData(10)]
         [InlineData(16 * 40 + 7)]
         public void EncryptThenDecryptGivesTheBytesBack(int Length)
         {
-            using (TestFiles Files = new TestFiles())
-            {
-                byte[] Original = Files.Bytes(Length);
-                byte[] Work = (byte[])Original.Clone();
-                new SHCrypt("pass", false).Encrypt(ref Work);
-                if (Length > 0)
-                {
-                    Assert.NotEqual(Original, Work);
-                }
-                new SHCrypt("pass", false).Decrypt(ref Work);
-                Assert.Equal(Original, Work);
-            }
+            AssertGivesTheBytesBack(Length, new SHCrypt("pass", false).Encrypt, new SHCrypt("pass", false).Decrypt);
         }
 
         [Theory]
@@ -89,18 +96,7 @@ namespace SecretHolder.Tests
         [InlineData(128 * 90 + 50)]
         public void NewEncryptThenNewDecryptGivesTheBytesBack(int Length)
         {
-            using (TestFiles Files = new TestFiles())
-            {
-                byte[] Original = Files.Bytes(Length);
-                byte[] Work = (byte[])Original.Clone();
-                new SHCrypt("pass", true).NewEncrypt(ref Work);
-                if (Length > 0)
-                {
-                    Assert.NotEqual(Original, Work);
-                }
-                new SHCrypt("pass", true).NewDecrypt(ref Work);
-                Assert.Equal(Original, Work);
-            }
+            AssertGivesTheBytesBack(Length, new SHCrypt("pass", true).NewEncrypt, new SHCrypt("pass", true).NewDecrypt);
         }
 
         [Fact]
