@@ -99,11 +99,18 @@ namespace SecretHolder
 
             if (chkFileGroup.Checked == true && Targets.Length > 0)
             {
-                EncryptPacked(Targets, Targets[0], Passwords, Modes);
+                if (WriteAbleFolder(Targets[0]) == true)
+                {
+                    EncryptPacked(Targets, Targets[0], Passwords, Modes);
+                }
                 return;
             }
             foreach (string Target in Targets)
             {
+                if (WriteAbleFolder(Target) == false)
+                {
+                    continue;
+                }
                 if (Directory.Exists(Target) == true)
                 {
                     EncryptPacked(new string[] { Target }, Target, Passwords, Modes);
@@ -121,11 +128,6 @@ namespace SecretHolder
         private void EncryptPacked(string[] Targets, string BaseName, string[] Passwords, byte[] Modes)
         {
             string PackedPath = BaseName + ".sha";
-            if (FileSystemAPI.WriteAble(Path.GetDirectoryName(Path.GetFullPath(BaseName)), true) == false)
-            {
-                ShowMessage("「" + Path.GetDirectoryName(Path.GetFullPath(BaseName)) + "」に書き込めません。");
-                return;
-            }
             if (new SHArchive().ExtactObject(Targets, PackedPath) == false)
             {
                 return;
@@ -136,13 +138,6 @@ namespace SecretHolder
 
         private void EncryptObject(string Target, string SavePath, string Name, bool FileGroup, string[] Passwords, byte[] Modes)
         {
-            string SaveFolder = Path.GetDirectoryName(Path.GetFullPath(SavePath));
-            if (FileSystemAPI.WriteAble(SaveFolder, true) == false)
-            {
-                ShowMessage("「" + SaveFolder + "」に書き込めません。");
-                return;
-            }
-
             EnFileHeaders Header = new EnFileHeaders();
             Header.FileGroup = FileGroup;
             Header.PassTrueBinary = chkPassTrueBinary.Checked;
@@ -189,12 +184,11 @@ namespace SecretHolder
                     ShowMessage("「" + Target + "」のパスワードが違います。");
                     continue;
                 }
-                string SaveFolder = Path.GetDirectoryName(Path.GetFullPath(Target));
-                if (FileSystemAPI.WriteAble(SaveFolder, true) == false)
+                if (WriteAbleFolder(Target) == false)
                 {
-                    ShowMessage("「" + SaveFolder + "」に書き込めません。");
                     continue;
                 }
+                string SaveFolder = Path.GetDirectoryName(Path.GetFullPath(Target));
                 string SavePath = Path.Combine(SaveFolder, Header.DecryptedName);
                 long StepNum = 0;
 
@@ -227,6 +221,20 @@ namespace SecretHolder
                     File.Delete(SavePath);
                 }
             }
+        }
+
+        /// <summary>
+        /// 対象の横(出力先のフォルダ)に書き込めるか調べ、書き込めなければ知らせます。
+        /// </summary>
+        private bool WriteAbleFolder(string Target)
+        {
+            string SaveFolder = Path.GetDirectoryName(Path.GetFullPath(Target));
+            if (FileSystemAPI.WriteAble(SaveFolder, true) == false)
+            {
+                ShowMessage("「" + SaveFolder + "」に書き込めません。");
+                return false;
+            }
+            return true;
         }
 
         /// <summary>
