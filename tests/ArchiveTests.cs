@@ -50,6 +50,19 @@ namespace SecretHolder.Tests
         }
 
         [Fact]
+        public void UnFreezeLZHUnpacksAnArchiveWithAFolder()
+        {
+            using (TestFiles Files = new TestFiles())
+            {
+                //Data/packed.lzh (lh5) holds Data/packed/t.txt and Data/packed/d/n.txt
+                string Data = Path.Combine(System.AppDomain.CurrentDomain.BaseDirectory, "Data");
+                Harness.Run("unfreezelzh", Path.Combine(Data, "packed.lzh"), Files.PathOf("out"));
+                AssertSameFile(Path.Combine(Data, "packed/t.txt"), Files.PathOf("out/t.txt"));
+                AssertSameFile(Path.Combine(Data, "packed/d/n.txt"), Files.PathOf("out/d/n.txt"));
+            }
+        }
+
+        [Fact]
         public void ZipArchiveCheckRefusesOtherFiles()
         {
             using (TestFiles Files = new TestFiles())

@@ -22,7 +22,7 @@ namespace SecretHolder.Tests
             return RunJob(args);
         }
 
-        // freeze ZIP TARGET... | unfreeze ZIP FOLDER | decrypt PASSWORD TARGET...
+        // freeze ZIP TARGET... | unfreeze ZIP FOLDER | unfreezelzh LZH FOLDER | decrypt PASSWORD TARGET...
         [MethodImpl(MethodImplOptions.NoInlining)]
         private static int RunJob(string[] args)
         {
@@ -33,6 +33,9 @@ namespace SecretHolder.Tests
                     return 0;
                 case "unfreeze":
                     new FreezeAPI().UnFreeze(args[1], args[2]);
+                    return 0;
+                case "unfreezelzh":
+                    new FreezeAPI().UnFreezeLZH(args[1], args[2]);
                     return 0;
                 default:
                     using (TestWindow Window = new TestWindow(args.Skip(2).ToArray()).Passwords(args[1]))

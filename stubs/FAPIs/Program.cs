@@ -4,9 +4,13 @@
 //   [-u] -0 -g -q -j -S "zip" "file"...            add files by their bare names
 //   [-u] -0 -r -g -q -S "zip" "base"\ "folder\*"   add a folder's tree, named relative to base
 //   -x -o -q "zip" "folder\" *.*                    extract every entry, overwriting
-// Anything that is not a zip (such as LZH) is refused on stderr with a non-zero exit code.
+//   -x -r2 -jf0 -jso1 -jm0 "lzh" "folder\"         LZH: handed on to Debian's lhasa (x f w=folder),
+//                                                  which extracts with the archive's paths, overwriting;
+//                                                  lhasa's exit code is the stand-in's
+// Any other archive that is not a zip is refused on stderr with a non-zero exit code.
 using System;
 using System.Collections.Generic;
+using System.Diagnostics;
 using System.IO;
 using System.IO.Compression;
 
@@ -37,7 +41,11 @@ namespace SecretHolder.Stubs
 
             try
             {
-                if (Flags.Contains("-x"))
+                if (Flags.Contains("-r2"))
+                {
+                    return ExtractLZH(Paths[0], Paths.Count > 1 ? Paths[1] : ".");
+                }
+                else if (Flags.Contains("-x"))
                 {
                     Extract(Paths[0], Paths.Count > 1 ? Paths[1] : ".");
                 }
@@ -117,6 +125,17 @@ namespace SecretHolder.Stubs
                 Old.Delete();
             }
             Archive.CreateEntryFromFile(FilePath, Name, CompressionLevel.NoCompression);
+        }
+
+        static int ExtractLZH(string LzhPath, string Folder)
+        {
+            ProcessStartInfo Start = new ProcessStartInfo("lhasa", "\"xfw=" + Folder + "\" \"" + LzhPath + "\"");
+            Start.UseShellExecute = false;
+            using (Process Lhasa = Process.Start(Start))
+            {
+                Lhasa.WaitForExit();
+                return Lhasa.ExitCode;
+            }
         }
 
         static void Extract(string ZipPath, string Folder)
