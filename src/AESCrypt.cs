@@ -140,6 +140,7 @@ namespace SecretHolder
                 }
 
 
+                using (srInput)
                 using (Stream srOutput = File.Open(ToSavePath, FileMode.Create))
                 {
                     if (HeaderWrite)
@@ -275,8 +276,8 @@ namespace SecretHolder
                                 srInput.Read(bytesCrypt, 0, (int)(srInput.Length - srInput.Position));
                             }
                             encryptStream.Write(bytesCrypt, 0, bytesCrypt.Length);
-                            StepBuffer += CacheSize;
-                            StepNum = StepNum + CacheSize;
+                            StepBuffer += bytesCrypt.Length;
+                            StepNum = StepNum + bytesCrypt.Length;
                             bytesCrypt = null;
                         }
                         encryptStream.FlushFinalBlock();
@@ -335,6 +336,8 @@ namespace SecretHolder
                 }
                 Stream srOutput = new FileStream(ToSavePath, FileMode.Create);
 
+                using (srInput)
+                using (srOutput)
                 using (CryptoStream decryptStream = new CryptoStream(srOutput, cipher.CreateDecryptor(ASEPasswordW, ASEPasswordW2), CryptoStreamMode.Write))
                 {
                     byte[] bytesCrypt = new byte[CacheSize];
@@ -352,8 +355,8 @@ namespace SecretHolder
                             srInput.Read(bytesCrypt, 0, (int)(srInput.Length - srInput.Position));
                         }
                         decryptStream.Write(bytesCrypt, 0, bytesCrypt.Length);
-                        StepBuffer += CacheSize;
-                        StepNum = StepNum + CacheSize;
+                        StepBuffer += bytesCrypt.Length;
+                        StepNum = StepNum + bytesCrypt.Length;
                         bytesCrypt = null;
                     }
                 }

@@ -102,7 +102,7 @@ namespace SecretHolder
             {
                 string sLine;
 
-                sLine = string.Format((AppendOp == true ? "-u " : "") + "-0 -r -g -q -S \"{0}\" \"{1}\"\\ \"{2}\\*\"", sZipFilePath, System.IO.Directory.GetParent(sFolderPath).FullName, sFolderPath);
+                sLine = string.Format((AppendOp == true ? "-u " : "") + "-0 -r -g -q -S \"{0}\" \"{1}\"\\ \"{2}\\*\"", sZipFilePath, (System.IO.Directory.GetParent(sFolderPath) ?? new DirectoryInfo(sFolderPath)).FullName, sFolderPath);
                 CommandExcute(sLine);
             }
         }

@@ -696,13 +696,14 @@ namespace SecretHolder
                 aes.Decrypt(ref ReadBuffer);
                 openedfile.DecryptedName = Encoding.Default.GetString(ReadBuffer);
 
+                //ファイル名まで読んだ位置がヘッダの大きさ
                 NameLength = TargetOpen.Position;
 
                 headby.Close();
                 TargetOpen.Close();
                 TargetOpen.Dispose();
 
-                return (int)(62 + NameLength);
+                return (int)NameLength;
 
             }
             else if (ReadBuffer[0] == 0x89 && ReadBuffer[1] == 0x53 && ReadBuffer[2] == 0x48)

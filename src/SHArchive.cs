@@ -53,149 +53,108 @@ namespace SecretHolder
             //ファイルとフォルダのパスの書き込み
             long H = 0;
             Stream SaveStream = File.Open(SaveToPath, FileMode.Create);
-            TBuffer = new byte[] { 90, 80, 166, 206 };
-            SaveStream.Write(TBuffer, 0, 4);//ヘッダー書き込み
-            //展開しようとするファイルがあるかどうか検索
-            for (; SearchForder < TargetObject.Length; SearchForder++)
+            Stream TargetStream = null;
+            try
             {
-                if (Directory.Exists(TargetObject[SearchForder]) == true)
+                TBuffer = new byte[] { 90, 80, 166, 206 };
+                SaveStream.Write(TBuffer, 0, 4);//ヘッダー書き込み
+                //展開しようとするファイルがあるかどうか検索
+                for (; SearchForder < TargetObject.Length; SearchForder++)
                 {
-                    FileLong += 1;
+                    if (Directory.Exists(TargetObject[SearchForder]) == true)
+                    {
+                        FileLong += 1;
                     
-                    try
-                    {
-                        //対象となるのは、FileとForder
-                        TFilePath = Directory.GetDirectories(TargetObject[SearchForder],"*",SearchOption.AllDirectories);
-                    }
-                    catch
-                    {
-                        MessageBox.Show("失敗しました。指定されたフォルダの中に不明なフォルダがあります。面倒ですが、大きく一つのフォルダと圧縮するのではなく、一つ一つ圧縮してください。");
-                        SaveStream.Close();
-                        ProgressForm.Close();
-                        return false;
-                    }
-                    
-                    FileLong += TFilePath.Length;
-                }
-            }
-            SearchForder = 0;
-            ////レコード数を書き込み
-            SaveStream.Write(BitConverter.GetBytes(FileLong), 0, 8);
-            for (; SearchForder < TargetObject.Length; SearchForder++)
-            {
-                if (Directory.Exists(TargetObject[SearchForder]) == true)
-                {
-                    BaseInt = BaseStrLong(TargetObject[SearchForder]);
-                    TBuffer = System.Text.Encoding.Default.GetBytes(TargetObject[SearchForder].Substring(BaseInt));
-                    SaveStream.Write(BitConverter.GetBytes(TBuffer.Length), 0, 4);//文字列の長さを書き込み、
-                    SaveStream.Write(TBuffer, 0, TBuffer.Length);
-                    TFilePath = Directory.GetDirectories(TargetObject[SearchForder], "*", SearchOption.AllDirectories);//ファイル名取得
-                    H = 0;
-
-                    for (; H < TFilePath.Length; H++)//ファイル保存ループ
-                    {
-                        TBuffer = System.Text.Encoding.Default.GetBytes(TFilePath[H].Substring(BaseInt));
-                        SaveStream.Write(BitConverter.GetBytes(TBuffer.Length), 0, 4);//文字列の長さを書き込み、
-                        SaveStream.Write(TBuffer, 0, TBuffer.Length);                        
-                    }
-                }
-            }
-            TBuffer = null;
-            H = 0;
-            TFilePath = null;
-            BaseInt = 0;
-            SearchForder = 0;
-
-            //データの記録を開始
-            //レコード数のアップ
-            Stream TargetStream;
-            
-            long TFileOutPut = 0 , TProgress = 0 ;
-
-            //ファイルとフォルダの計算
-            for (; SearchForder < TargetObject.Length; SearchForder++)
-            {
-                if (File.Exists(TargetObject[SearchForder]))
-                {//存在したら
-                    TFileOutPut +=1 ;
-                }
-                else
-                {//なければフォルダ
-                    TFileOutPut += Directory.GetFiles(TargetObject[SearchForder], "*", SearchOption.AllDirectories).Length;
-                }
-            }
-            SaveStream.Write(BitConverter.GetBytes(TFileOutPut), 0, 8);
-
-
-            SearchForder = 0;
-            for (; SearchForder < TargetObject.Length; SearchForder++)
-            {
-                if (File.Exists(TargetObject[SearchForder]))
-                {//存在したら
-                    ProgressForm.SettxtProgressText(TargetObject[SearchForder]);
-                    ProgressForm.SetProgress(TFileOutPut, TProgress, 0, 0);
-
-                    BaseInt = BaseStrLong(TargetObject[SearchForder]);//相対パス決定用整数
-                    TBuffer = System.Text.Encoding.Default.GetBytes(TargetObject[SearchForder].Substring(BaseInt));
-                    SaveStream.Write(BitConverter.GetBytes(TBuffer.Length), 0, 4);//文字列の長さを書き込み、
-                    SaveStream.Write(TBuffer, 0, TBuffer.Length);
-
-                    //ファイル名出力後ファイルデータ記録
-                    try
-                    {
-                        TargetStream = File.Open(TargetObject[SearchForder], FileMode.Open, FileAccess.Read);
-                    }
-                    catch
-                    {
-                        TargetStream = File.Open(TargetObject[SearchForder], FileMode.Open, FileAccess.Read, FileShare.ReadWrite);
-                    }
-                    SaveStream.Write(BitConverter.GetBytes(TargetStream.Length), 0, 8);// ファイルの大きさをあらかじめ記録しておく
-                    while (TargetStream.Position < TargetStream.Length)
-                    {
-                        
-                        if (TargetStream.Length - TargetStream.Position >= 5242880)
-                        {//5M以上残っている場合
-                            TBuffer = new byte[5242880];
-                            TargetStream.Read(TBuffer, 0, 5242880);
-                        }
-                        else
-                        {
-                            TBuffer = new byte[TargetStream.Length - TargetStream.Position];
-                            TargetStream.Read(TBuffer, 0, (int)(TargetStream.Length - TargetStream.Position));
-                        }
-                        SaveStream.Write(TBuffer, 0, TBuffer.Length);
-                        ProgressForm.SetProgress(TFileOutPut, TProgress, TargetStream.Length, TargetStream.Position);
-                        Application.DoEvents();
-                        TBuffer = null;
-                    }
-                    TargetStream.Close();
-                    H += 1;//フォルダの出力用に加算
-                }
-                else
-                {//フォルダ
-                    BaseInt = BaseStrLong(TargetObject[SearchForder]);//相対パス決定用整数
-                    H = 0;//逐次加算して、最後保存するファイル数が一致したら終了する
-                    TFilePath = Directory.GetFiles(TargetObject[SearchForder], "*", SearchOption.AllDirectories);
-                    //ファイル名出力後ファイルデータ記録
-                    while (H < TFilePath.Length)
-                    {
-                        ProgressForm.SettxtProgressText(TFilePath[H]);
-                        ProgressForm.SetProgress(TFileOutPut, TProgress, 0, 0);
-
-                        TBuffer = System.Text.Encoding.Default.GetBytes(TFilePath[H].Substring(BaseInt));
-                        SaveStream.Write(BitConverter.GetBytes(TBuffer.Length), 0, 4);//文字列の長さを書き込み、
-                        SaveStream.Write(TBuffer, 0, TBuffer.Length);
                         try
                         {
-                            TargetStream = File.Open(TFilePath[H], FileMode.Open, FileAccess.Read);
+                            //対象となるのは、FileとForder
+                            TFilePath = Directory.GetDirectories(TargetObject[SearchForder],"*",SearchOption.AllDirectories);
                         }
                         catch
                         {
-                            TargetStream = File.Open(TFilePath[H], FileMode.Open, FileAccess.Read, FileShare.ReadWrite);
+                            MessageBox.Show("失敗しました。指定されたフォルダの中に不明なフォルダがあります。面倒ですが、大きく一つのフォルダと圧縮するのではなく、一つ一つ圧縮してください。");
+                            SaveStream.Close();
+                            ProgressForm.Close();
+                            return false;
                         }
-                        SaveStream.Write(BitConverter.GetBytes(TargetStream.Length), 0, 8);
+                    
+                        FileLong += TFilePath.Length;
+                    }
+                }
+                SearchForder = 0;
+                ////レコード数を書き込み
+                SaveStream.Write(BitConverter.GetBytes(FileLong), 0, 8);
+                for (; SearchForder < TargetObject.Length; SearchForder++)
+                {
+                    if (Directory.Exists(TargetObject[SearchForder]) == true)
+                    {
+                        BaseInt = BaseStrLong(TargetObject[SearchForder]);
+                        TBuffer = System.Text.Encoding.Default.GetBytes(TargetObject[SearchForder].Substring(BaseInt));
+                        SaveStream.Write(BitConverter.GetBytes(TBuffer.Length), 0, 4);//文字列の長さを書き込み、
+                        SaveStream.Write(TBuffer, 0, TBuffer.Length);
+                        TFilePath = Directory.GetDirectories(TargetObject[SearchForder], "*", SearchOption.AllDirectories);//ファイル名取得
+                        H = 0;
+
+                        for (; H < TFilePath.Length; H++)//ファイル保存ループ
+                        {
+                            TBuffer = System.Text.Encoding.Default.GetBytes(TFilePath[H].Substring(BaseInt));
+                            SaveStream.Write(BitConverter.GetBytes(TBuffer.Length), 0, 4);//文字列の長さを書き込み、
+                            SaveStream.Write(TBuffer, 0, TBuffer.Length);                        
+                        }
+                    }
+                }
+                TBuffer = null;
+                H = 0;
+                TFilePath = null;
+                BaseInt = 0;
+                SearchForder = 0;
+
+                //データの記録を開始
+                //レコード数のアップ
+            
+                long TFileOutPut = 0 , TProgress = 0 ;
+
+                //ファイルとフォルダの計算
+                for (; SearchForder < TargetObject.Length; SearchForder++)
+                {
+                    if (File.Exists(TargetObject[SearchForder]))
+                    {//存在したら
+                        TFileOutPut +=1 ;
+                    }
+                    else
+                    {//なければフォルダ
+                        TFileOutPut += Directory.GetFiles(TargetObject[SearchForder], "*", SearchOption.AllDirectories).Length;
+                    }
+                }
+                SaveStream.Write(BitConverter.GetBytes(TFileOutPut), 0, 8);
+
+
+                SearchForder = 0;
+                for (; SearchForder < TargetObject.Length; SearchForder++)
+                {
+                    if (File.Exists(TargetObject[SearchForder]))
+                    {//存在したら
+                        ProgressForm.SettxtProgressText(TargetObject[SearchForder]);
+                        ProgressForm.SetProgress(TFileOutPut, TProgress, 0, 0);
+
+                        BaseInt = BaseStrLong(TargetObject[SearchForder]);//相対パス決定用整数
+                        TBuffer = System.Text.Encoding.Default.GetBytes(TargetObject[SearchForder].Substring(BaseInt));
+                        SaveStream.Write(BitConverter.GetBytes(TBuffer.Length), 0, 4);//文字列の長さを書き込み、
+                        SaveStream.Write(TBuffer, 0, TBuffer.Length);
+
+                        //ファイル名出力後ファイルデータ記録
+                        try
+                        {
+                            TargetStream = File.Open(TargetObject[SearchForder], FileMode.Open, FileAccess.Read);
+                        }
+                        catch
+                        {
+                            TargetStream = File.Open(TargetObject[SearchForder], FileMode.Open, FileAccess.Read, FileShare.ReadWrite);
+                        }
+                        SaveStream.Write(BitConverter.GetBytes(TargetStream.Length), 0, 8);// ファイルの大きさをあらかじめ記録しておく
                         while (TargetStream.Position < TargetStream.Length)
                         {
+                        
                             if (TargetStream.Length - TargetStream.Position >= 5242880)
                             {//5M以上残っている場合
                                 TBuffer = new byte[5242880];
@@ -207,21 +166,76 @@ namespace SecretHolder
                                 TargetStream.Read(TBuffer, 0, (int)(TargetStream.Length - TargetStream.Position));
                             }
                             SaveStream.Write(TBuffer, 0, TBuffer.Length);
+                            ProgressForm.SetProgress(TFileOutPut, TProgress, TargetStream.Length, TargetStream.Position);
+                            Application.DoEvents();
                             TBuffer = null;
                         }
                         TargetStream.Close();
-                        H += 1;
-                        ProgressForm.SetProgress(TFileOutPut, TProgress, TFilePath.Length, H);
-                        Application.DoEvents();
+                        H += 1;//フォルダの出力用に加算
                     }
+                    else
+                    {//フォルダ
+                        BaseInt = BaseStrLong(TargetObject[SearchForder]);//相対パス決定用整数
+                        H = 0;//逐次加算して、最後保存するファイル数が一致したら終了する
+                        TFilePath = Directory.GetFiles(TargetObject[SearchForder], "*", SearchOption.AllDirectories);
+                        //ファイル名出力後ファイルデータ記録
+                        while (H < TFilePath.Length)
+                        {
+                            ProgressForm.SettxtProgressText(TFilePath[H]);
+                            ProgressForm.SetProgress(TFileOutPut, TProgress, 0, 0);
+
+                            TBuffer = System.Text.Encoding.Default.GetBytes(TFilePath[H].Substring(BaseInt));
+                            SaveStream.Write(BitConverter.GetBytes(TBuffer.Length), 0, 4);//文字列の長さを書き込み、
+                            SaveStream.Write(TBuffer, 0, TBuffer.Length);
+                            try
+                            {
+                                TargetStream = File.Open(TFilePath[H], FileMode.Open, FileAccess.Read);
+                            }
+                            catch
+                            {
+                                TargetStream = File.Open(TFilePath[H], FileMode.Open, FileAccess.Read, FileShare.ReadWrite);
+                            }
+                            SaveStream.Write(BitConverter.GetBytes(TargetStream.Length), 0, 8);
+                            while (TargetStream.Position < TargetStream.Length)
+                            {
+                                if (TargetStream.Length - TargetStream.Position >= 5242880)
+                                {//5M以上残っている場合
+                                    TBuffer = new byte[5242880];
+                                    TargetStream.Read(TBuffer, 0, 5242880);
+                                }
+                                else
+                                {
+                                    TBuffer = new byte[TargetStream.Length - TargetStream.Position];
+                                    TargetStream.Read(TBuffer, 0, (int)(TargetStream.Length - TargetStream.Position));
+                                }
+                                SaveStream.Write(TBuffer, 0, TBuffer.Length);
+                                TBuffer = null;
+                            }
+                            TargetStream.Close();
+                            H += 1;
+                            ProgressForm.SetProgress(TFileOutPut, TProgress, TFilePath.Length, H);
+                            Application.DoEvents();
+                        }
                     
+                    }
+                    TProgress += 1;
                 }
-                TProgress += 1;
-            }
-            SaveStream.Close();
+                SaveStream.Close();
             
-            ProgressForm.Close();
-            return true;
+                ProgressForm.Close();
+                return true;
+            }
+            catch
+            {
+                //途中で失敗したら、開いたファイルと表示を閉じてから伝える
+                if (TargetStream != null)
+                {
+                    TargetStream.Close();
+                }
+                SaveStream.Close();
+                ProgressForm.Close();
+                throw;
+            }
         }     
         /// <summary>
         /// アーカイブ記録用ファイル(以下エントリ・チャンク)を展開するモジュールです。
@@ -280,6 +294,10 @@ namespace SecretHolder
                 }
                 catch
                 {
+                    MessageBox.Show("展開先のフォルダ「" + MadePath + "」を作れません");
+                    ArchiveFile.Close();
+                    ProgressForm.Close();
+                    return;
                 }
             }
             string BaseFullPath;
@@ -361,6 +379,8 @@ namespace SecretHolder
                     }
                     continue;
                 }
+                long TFileEnd = ArchiveFile.Position + TFileLength;
+                TExtactStream = null;
                 try
                 {
                     TExtactStream = File.Open(TFilePath, FileMode.Create);
@@ -386,6 +406,12 @@ namespace SecretHolder
                 }
                 catch
                 {
+                    if (TExtactStream != null)
+                    {
+                        TExtactStream.Close();
+                    }
+                    //書けなかったファイルのデータを飛ばして次のレコードへ
+                    ArchiveFile.Seek(TFileEnd, SeekOrigin.Begin);
                     MessageBox.Show("ファイルが使用されているため、要求された作業を続行できません。\n「" + TFilePath + "」にアクセスできません");
                 }
             }

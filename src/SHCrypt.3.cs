@@ -20,7 +20,7 @@ namespace SecretHolder {
 		}
 		
 		public byte[] BinaryShuffleAny(bool EnOrDe, byte[] HowToShuffle, byte[] Binarys) {
-			byte b;
+			int b;
 			byte[] Buff = new byte[Binarys.Length];
 			if (EnOrDe == false) {
 				b = 0;

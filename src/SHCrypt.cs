@@ -321,6 +321,12 @@ namespace SecretHolder {
                 FirstPassCode[(i * 2) + 1] = (byte)((((ReturnClass.PassCodes[i] ^ ReturnClass.ShuffleWay128[i]) - ((ReturnClass.PassCodes[i] ^ ReturnClass.ShuffleWay128[i]) % 16)) / 16) % 12);
             }
             ReturnClass.PassWays = FirstPassCode;
+            SHAI512M.Dispose();
+            SHAI384M.Dispose();
+            SHAI256M.Dispose();
+            SHAI1M.Dispose();
+            MD5CSP.Dispose();
+            RIPEMD160M.Dispose();
             return ReturnClass;
         }
     }

@@ -192,37 +192,91 @@ namespace SecretHolder
             Stream TOriginalFileStream = File.Open(TinFilePath, FileMode.Open, FileAccess.Read);
             Stream TTargetFile = File.Open(ToutFilePath, FileMode.Create, FileAccess.Write);
 
-            //ヘッダースキップ
-            HeaderTool.SkipHeader(TOriginalFileStream);
-
-
-            //暗号化解除作業準備
-            byte[] TBuffer = new byte[CacheSize];
-            long TFilePosition = TOriginalFileStream.Length;
-            long TMaxPostion = TFilePosition - CacheSize - TOriginalFileStream.Position;
-            long TxtSpe = 0;
-
-            SHCrypt SHC1 = new SHCrypt(TPasswordArray[0], true);
-            SHCrypt SHC2 = new SHCrypt((TEncryptHeader.LoopNum >= 2) ? TPasswordArray[1] : "", true);
-            SHCrypt SHC3 = new SHCrypt((TEncryptHeader.LoopNum == 3) ? TPasswordArray[2] : "", true);
-
-            AESCrypt AESC1 = new AESCrypt(TPasswordArray[0], true);
-            AESCrypt AESC2 = new AESCrypt((TEncryptHeader.LoopNum >= 2) ? TPasswordArray[1] : "", true);
-            AESCrypt AESC3 = new AESCrypt((TEncryptHeader.LoopNum == 3) ? TPasswordArray[2] : "", true);
-
-            SerpentCrypt SC1 = new SerpentCrypt(TPasswordArray[0]);
-            SerpentCrypt SC2 = new SerpentCrypt((TEncryptHeader.LoopNum >= 2) ? TPasswordArray[1] : "");
-            SerpentCrypt SC3 = new SerpentCrypt((TEncryptHeader.LoopNum == 3) ? TPasswordArray[2] : "");
-
-            ProgressText = "データを復号中(" + TEncryptHeader.LoopNum + "重の復号)";
-
-            //メインループ
-            while (TOriginalFileStream.Position < TMaxPostion)
+            try
             {
-                TBuffer = new byte[CacheSize];
-                TOriginalFileStream.Read(TBuffer, 0, CacheSize);//バッファーにデータを読み込む
+                //ヘッダースキップ
+                HeaderTool.SkipHeader(TOriginalFileStream);
 
-                //下の階層(3Loop)から
+
+                //暗号化解除作業準備
+                byte[] TBuffer = new byte[CacheSize];
+                long TFilePosition = TOriginalFileStream.Length;
+                long TMaxPostion = TFilePosition - CacheSize - TOriginalFileStream.Position;
+                long TxtSpe = 0;
+
+                SHCrypt SHC1 = new SHCrypt(TPasswordArray[0], true);
+                SHCrypt SHC2 = new SHCrypt((TEncryptHeader.LoopNum >= 2) ? TPasswordArray[1] : "", true);
+                SHCrypt SHC3 = new SHCrypt((TEncryptHeader.LoopNum == 3) ? TPasswordArray[2] : "", true);
+
+                AESCrypt AESC1 = new AESCrypt(TPasswordArray[0], true);
+                AESCrypt AESC2 = new AESCrypt((TEncryptHeader.LoopNum >= 2) ? TPasswordArray[1] : "", true);
+                AESCrypt AESC3 = new AESCrypt((TEncryptHeader.LoopNum == 3) ? TPasswordArray[2] : "", true);
+
+                SerpentCrypt SC1 = new SerpentCrypt(TPasswordArray[0]);
+                SerpentCrypt SC2 = new SerpentCrypt((TEncryptHeader.LoopNum >= 2) ? TPasswordArray[1] : "");
+                SerpentCrypt SC3 = new SerpentCrypt((TEncryptHeader.LoopNum == 3) ? TPasswordArray[2] : "");
+
+                ProgressText = "データを復号中(" + TEncryptHeader.LoopNum + "重の復号)";
+
+                //メインループ
+                while (TOriginalFileStream.Position < TMaxPostion)
+                {
+                    TBuffer = new byte[CacheSize];
+                    TOriginalFileStream.Read(TBuffer, 0, CacheSize);//バッファーにデータを読み込む
+
+                    //下の階層(3Loop)から
+                    if (TEncryptHeader.LoopNum == 3)
+                    {
+                        switch (TEncryptHeader.AESMode[2])
+                        {
+                            case 0:
+                                SHC3.SpecialNewDecrypt(ref TBuffer, TEncryptHeader, 2, ref TxtSpe);
+                                break;
+                            case 1:
+                                AESC3.ProcessBinary(ref TBuffer, false);
+                                break;
+                            case 2:
+                                SC3.BinaryDecrypt(ref TBuffer, false);
+                                break;
+                        }
+                    }
+                    if (TEncryptHeader.LoopNum >= 2)
+                    {
+                        switch (TEncryptHeader.AESMode[1])
+                        {
+                            case 0:
+                                SHC2.SpecialNewDecrypt(ref TBuffer, TEncryptHeader, 1, ref TxtSpe);
+                                break;
+                            case 1:
+                                AESC2.ProcessBinary(ref TBuffer, false);
+                                break;
+                            case 2:
+                                SC2.BinaryDecrypt(ref TBuffer, false);
+                                break;
+                        }
+                    }
+                    switch (TEncryptHeader.AESMode[0])
+                    {
+                        case 0:
+                            SHC1.SpecialNewDecrypt(ref TBuffer, TEncryptHeader, 0, ref TxtSpe);
+                            break;
+                        case 1:
+                            AESC1.ProcessBinary(ref TBuffer, false);
+                            break;
+                        case 2:
+                            SC1.BinaryDecrypt(ref TBuffer, false);
+                            break;
+                    }
+                    ExStep += (long)(CacheSize * 0.8);
+                    TTargetFile.Write(TBuffer, 0, TBuffer.Length);
+                    ExStep += (long)(CacheSize * 0.2); 
+                }
+
+                //最後のファイルを読み込む
+                TBuffer = new byte[TOriginalFileStream.Length - TOriginalFileStream.Position];
+                TOriginalFileStream.Read(TBuffer, 0, (int)(TOriginalFileStream.Length - TOriginalFileStream.Position));
+
+                //以下上と同じ
                 if (TEncryptHeader.LoopNum == 3)
                 {
                     switch (TEncryptHeader.AESMode[2])
@@ -231,10 +285,10 @@ namespace SecretHolder
                             SHC3.SpecialNewDecrypt(ref TBuffer, TEncryptHeader, 2, ref TxtSpe);
                             break;
                         case 1:
-                            AESC3.ProcessBinary(ref TBuffer, false);
+                            AESC3.ProcessBinary(ref TBuffer, true);
                             break;
                         case 2:
-                            SC3.BinaryDecrypt(ref TBuffer, false);
+                            SC3.BinaryDecrypt(ref TBuffer, true);
                             break;
                     }
                 }
@@ -246,10 +300,10 @@ namespace SecretHolder
                             SHC2.SpecialNewDecrypt(ref TBuffer, TEncryptHeader, 1, ref TxtSpe);
                             break;
                         case 1:
-                            AESC2.ProcessBinary(ref TBuffer, false);
+                            AESC2.ProcessBinary(ref TBuffer, true);
                             break;
                         case 2:
-                            SC2.BinaryDecrypt(ref TBuffer, false);
+                            SC2.BinaryDecrypt(ref TBuffer, true);
                             break;
                     }
                 }
@@ -259,71 +313,22 @@ namespace SecretHolder
                         SHC1.SpecialNewDecrypt(ref TBuffer, TEncryptHeader, 0, ref TxtSpe);
                         break;
                     case 1:
-                        AESC1.ProcessBinary(ref TBuffer, false);
+                        AESC1.ProcessBinary(ref TBuffer, true);
                         break;
                     case 2:
-                        SC1.BinaryDecrypt(ref TBuffer, false);
+                        SC1.BinaryDecrypt(ref TBuffer, true);
                         break;
                 }
-                ExStep += (long)(CacheSize * 0.8);
+
+                ExStep += (long)(TBuffer.Length * 0.8);
                 TTargetFile.Write(TBuffer, 0, TBuffer.Length);
-                ExStep += (long)(CacheSize * 0.2); 
+                ExStep += (long)(TBuffer.Length * 0.2);
             }
-
-            //最後のファイルを読み込む
-            TBuffer = new byte[TOriginalFileStream.Length - TOriginalFileStream.Position];
-            TOriginalFileStream.Read(TBuffer, 0, (int)(TOriginalFileStream.Length - TOriginalFileStream.Position));
-
-            //以下上と同じ
-            if (TEncryptHeader.LoopNum == 3)
+            finally
             {
-                switch (TEncryptHeader.AESMode[2])
-                {
-                    case 0:
-                        SHC3.SpecialNewDecrypt(ref TBuffer, TEncryptHeader, 2, ref TxtSpe);
-                        break;
-                    case 1:
-                        AESC3.ProcessBinary(ref TBuffer, true);
-                        break;
-                    case 2:
-                        SC3.BinaryDecrypt(ref TBuffer, true);
-                        break;
-                }
+                TOriginalFileStream.Close();
+                TTargetFile.Close();
             }
-            if (TEncryptHeader.LoopNum >= 2)
-            {
-                switch (TEncryptHeader.AESMode[1])
-                {
-                    case 0:
-                        SHC2.SpecialNewDecrypt(ref TBuffer, TEncryptHeader, 1, ref TxtSpe);
-                        break;
-                    case 1:
-                        AESC2.ProcessBinary(ref TBuffer, true);
-                        break;
-                    case 2:
-                        SC2.BinaryDecrypt(ref TBuffer, true);
-                        break;
-                }
-            }
-            switch (TEncryptHeader.AESMode[0])
-            {
-                case 0:
-                    SHC1.SpecialNewDecrypt(ref TBuffer, TEncryptHeader, 0, ref TxtSpe);
-                    break;
-                case 1:
-                    AESC1.ProcessBinary(ref TBuffer, true);
-                    break;
-                case 2:
-                    SC1.BinaryDecrypt(ref TBuffer, true);
-                    break;
-            }
-
-            ExStep += (long)(TBuffer.Length * 0.8);
-            TTargetFile.Write(TBuffer, 0, TBuffer.Length);
-            ExStep += (long)(TBuffer.Length * 0.2);
-
-            TOriginalFileStream.Close();
-            TTargetFile.Close();
             FinishFlag = true;
         }
     }

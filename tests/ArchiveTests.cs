@@ -1,4 +1,7 @@
+using System;
 using System.IO;
+using System.Linq;
+using System.Windows.Forms;
 using Xunit;
 
 namespace SecretHolder.Tests
@@ -26,6 +29,40 @@ namespace SecretHolder.Tests
                 AssertSameFile(Files.PathOf("in/dir/two.bin"), Files.PathOf("out/dir/two.bin"));
                 AssertSameFile(Files.PathOf("in/dir/sub/three.bin"), Files.PathOf("out/dir/sub/three.bin"));
                 Assert.True(Directory.Exists(Files.PathOf("out/dir/empty")));
+            }
+        }
+
+        // Closes each message box that Work shows.
+        private static void AnsweringMessages(Action Work)
+        {
+            using (Timer Closer = new Timer())
+            {
+                Closer.Interval = 100;
+                Closer.Tick += (Sender, Args) =>
+                {
+                    foreach (Form Open in Application.OpenForms.Cast<Form>().Where(a => a.Modal).ToArray())
+                    {
+                        Open.Close();
+                    }
+                };
+                Closer.Start();
+                Work();
+            }
+        }
+
+        [Fact]
+        public void UnExtactFileGoesOnPastAFileItCannotWrite()
+        {
+            using (TestFiles Files = new TestFiles())
+            {
+                string[] Targets = new string[] { Files.Make("in/a.txt", 100), Files.Make("in/b.txt", 3000), Files.Make("in/c.txt", 200) };
+                Assert.True(new SHArchive().ExtactObject(Targets, Files.PathOf("packed.sha")));
+                //a folder already stands where b.txt would go
+                Directory.CreateDirectory(Files.PathOf("out/b.txt"));
+
+                AnsweringMessages(() => new SHArchive().UnExtactFile(Files.PathOf("packed.sha"), Files.PathOf("out")));
+                AssertSameFile(Targets[0], Files.PathOf("out/a.txt"));
+                AssertSameFile(Targets[2], Files.PathOf("out/c.txt"));
             }
         }
 

@@ -1,4 +1,6 @@
 using System.IO;
+using System.Security.Cryptography;
+using System.Threading.Tasks;
 using Xunit;
 
 namespace SecretHolder.Tests
@@ -109,6 +111,39 @@ namespace SecretHolder.Tests
                 new SHCrypt("pass", true).NewEncrypt(ref Work);
                 new SHCrypt("pasS", true).NewDecrypt(ref Work);
                 Assert.NotEqual(Original, Work);
+            }
+        }
+
+        [Fact]
+        public void BinaryShuffleAnyOrdersMoreThan255Bytes()
+        {
+            byte[] Binarys = new byte[300];
+            byte[] Way = new byte[300];
+            for (int i = 0; i < 300; i++)
+            {
+                Binarys[i] = (byte)(i * 7);
+                Way[i] = (byte)(255 - i % 255);
+            }
+            byte[] Result = null;
+            Assert.True(Task.Run(() => Result = new SHCrypt("pass", true).BinaryShuffleAny(true, Way, Binarys)).Wait(10000));
+            for (int i = 0; i < 300; i++)
+            {
+                Assert.Equal(Binarys[Way[i] - 1], Result[i]);
+            }
+        }
+
+        [Fact]
+        public void AESFileDecryptWithAWrongPasswordLeavesBothFilesClosed()
+        {
+            using (TestFiles Files = new TestFiles())
+            {
+                string Encrypted = Files.PathOf("orig.shx");
+                string Decrypted = Files.PathOf("back.bin");
+                long Step = 0;
+                new AESCrypt().FileEncrypt(Files.Make("orig.bin", 5000), Encrypted, "pass", Header("orig.bin", 1), true, new string[] { "pass" }, ref Step);
+                Assert.ThrowsAny<CryptographicException>(() => new AESCrypt().FileDecrypt(Encrypted, Decrypted, "wrong", true, ref Step));
+                Files.AssertClosed(Encrypted);
+                Files.AssertClosed(Decrypted);
             }
         }
     }

@@ -70,5 +70,30 @@ namespace SecretHolder.Tests
                 Assert.False(HeaderTool.EnFileOpen(Encrypted).AbleToDecryptVer);
             }
         }
+
+        [Fact]
+        public void AnOlderFormatFileDecryptsFromTheEndOfItsHeader()
+        {
+            using (TestFiles Files = new TestFiles())
+            {
+                string Original = Files.Make("report.txt", 3000);
+                long Step = 0;
+                new AESCrypt().FileEncrypt(Original, Files.PathOf("data.bin"), "pass", new EnFileHeaders(), false, new string[] { "pass" }, ref Step);
+                //"ZPC", 57 bytes of settings and password check, the name's length (4) and the name
+                byte[] Header = new byte[66];
+                Header[0] = 0x5A;
+                Header[1] = 0x50;
+                Header[2] = 0x43;
+                Header[60] = 4;
+                byte[] Data = File.ReadAllBytes(Files.PathOf("data.bin"));
+                using (FileStream Old = File.Create(Files.PathOf("old.shx")))
+                {
+                    Old.Write(Header, 0, Header.Length);
+                    Old.Write(Data, 0, Data.Length);
+                }
+                new AESCrypt().FileDecrypt(Files.PathOf("old.shx"), Files.PathOf("back.txt"), "pass", true, ref Step);
+                Assert.Equal(File.ReadAllBytes(Original), File.ReadAllBytes(Files.PathOf("back.txt")));
+            }
+        }
     }
 }

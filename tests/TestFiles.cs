@@ -41,6 +41,12 @@ namespace SecretHolder.Tests
             return Path.Combine(Folder, Name);
         }
 
+        // Opening a file that is still open elsewhere in this process is a sharing violation.
+        public void AssertClosed(string FilePath)
+        {
+            File.Open(FilePath, FileMode.Open, FileAccess.ReadWrite, FileShare.None).Close();
+        }
+
         public void Dispose()
         {
             try
