@@ -21,31 +21,31 @@ namespace SecretHolder
 
         public AESCrypt(string PassStr, bool EnORDe)
         {
-            byte[] ASEPasswordW;
-            byte[] ASEPasswordW2;
+            byte[] AESKey;
+            byte[] AESIV;
 
             //パスワード生成
             //--直ぐに32バイトへと変えられるように、あまりパスワード技術を必要としない連想変換方式を利用。データが32バイトよりも小さくても大きくてもほぼ完全なパスワードを作れる。
-            SHA512Managed Sha512ASE = new SHA512Managed();
-            ASEPasswordW = Sha512ASE.ComputeHash(Encoding.Default.GetBytes(PassStr));
-            ASEPasswordW = ResizeBytesArray(ASEPasswordW, 32);
-            SHA1Managed Sha1ASE = new SHA1Managed();
-            ASEPasswordW2 = Sha1ASE.ComputeHash(Encoding.Default.GetBytes(PassStr));
-            ASEPasswordW2 = ResizeBytesArray(ASEPasswordW2, 32);
+            SHA512Managed Sha512AES = new SHA512Managed();
+            AESKey = Sha512AES.ComputeHash(Encoding.Default.GetBytes(PassStr));
+            AESKey = ResizeBytesArray(AESKey, 32);
+            SHA1Managed Sha1AES = new SHA1Managed();
+            AESIV = Sha1AES.ComputeHash(Encoding.Default.GetBytes(PassStr));
+            AESIV = ResizeBytesArray(AESIV, 32);
 
             aesmodule = new RijndaelManaged();
             aesmodule.BlockSize = 256;
             memoryStream = new MemoryStream();
             if (EnORDe == false)
             {
-                cstream = new CryptoStream(memoryStream, aesmodule.CreateEncryptor(ASEPasswordW, ASEPasswordW2), CryptoStreamMode.Write);
+                cstream = new CryptoStream(memoryStream, aesmodule.CreateEncryptor(AESKey, AESIV), CryptoStreamMode.Write);
             }
             else
             {
                 //詰め物は最後の呼び出しで取る(途中の呼び出しで最後のブロックを残さないため)
                 aesmodule.Padding = PaddingMode.None;
                 Decrypting = true;
-                cstream = new CryptoStream(memoryStream, aesmodule.CreateDecryptor(ASEPasswordW, ASEPasswordW2), CryptoStreamMode.Write);
+                cstream = new CryptoStream(memoryStream, aesmodule.CreateDecryptor(AESKey, AESIV), CryptoStreamMode.Write);
             }
 
         }
@@ -116,14 +116,14 @@ namespace SecretHolder
                 File.Delete(ToSavePath);
             }
 
-            byte[] ASEPasswordW;
-            byte[] ASEPasswordW2;
-            SHA512Managed Sha512ASE = new SHA512Managed();
-            ASEPasswordW = Sha512ASE.ComputeHash(Encoding.Default.GetBytes(PassStr));
-            ASEPasswordW = ResizeBytesArray(ASEPasswordW, 32);
-            SHA1Managed Sha1ASE = new SHA1Managed();
-            ASEPasswordW2 = Sha1ASE.ComputeHash(Encoding.Default.GetBytes(PassStr));
-            ASEPasswordW2 = ResizeBytesArray(ASEPasswordW2, 32);
+            byte[] AESKey;
+            byte[] AESIV;
+            SHA512Managed Sha512AES = new SHA512Managed();
+            AESKey = Sha512AES.ComputeHash(Encoding.Default.GetBytes(PassStr));
+            AESKey = ResizeBytesArray(AESKey, 32);
+            SHA1Managed Sha1AES = new SHA1Managed();
+            AESIV = Sha1AES.ComputeHash(Encoding.Default.GetBytes(PassStr));
+            AESIV = ResizeBytesArray(AESIV, 32);
 
             using (RijndaelManaged cipher = new RijndaelManaged())
             {
@@ -146,11 +146,11 @@ namespace SecretHolder
                     if (HeaderWrite)
                     {
                         byte[] bytesFilesFlags = new byte[1];
-                        char[] FleNameBits = new char[1];
+                        char[] FileNameChars = new char[1];
                         srOutput.Write(new byte[] { 137, 83, 72, 88, 32, 76, 79, 69, 75, 26 }, 0, 10); //文字"SHX LOEK"+0x1A
                         srOutput.Write(BitConverter.GetBytes(HowToCrypt.FileGroup), 0, 1);
                         srOutput.Write(BitConverter.GetBytes(HowToCrypt.PassTrueBinary), 0, 1);
-                        srOutput.Write(BitConverter.GetBytes(HowToCrypt.NAbleIfFalt), 0, 1);
+                        srOutput.Write(BitConverter.GetBytes(HowToCrypt.WriteIfWrongPassword), 0, 1);
                         if (HowToCrypt.PassTrueBinary)
                         {
                             string PasswordW = "";
@@ -240,24 +240,24 @@ namespace SecretHolder
                         srOutput.Write(BitConverter.GetBytes(uint16AppVer), 0, 2);
                         srOutput.Write(new byte[] { 0 }, 0, 1);
                         srOutput.Write(new byte[116], 0, 116);
-                        byte[] bytesFleName;
+                        byte[] bytesFileName;
                         try
                         {
-                            FleNameBits = HowToCrypt.DecryptedName.ToCharArray();
-                            bytesFleName = System.Text.Encoding.Default.GetBytes(FleNameBits);
-                            SHCrypt sh = new SHCrypt("シーサーは神です。たたえましょう！", false);
-                            sh.Encrypt(ref bytesFleName);
+                            FileNameChars = HowToCrypt.DecryptedName.ToCharArray();
+                            bytesFileName = System.Text.Encoding.Default.GetBytes(FileNameChars);
+                            SHCrypt NameCrypt = new SHCrypt("シーサーは神です。たたえましょう！", false);
+                            NameCrypt.Encrypt(ref bytesFileName);
                         }
                         catch
                         {
-                            FleNameBits = new char[] { ' ' };
-                            bytesFleName = System.Text.Encoding.Default.GetBytes(FleNameBits);
+                            FileNameChars = new char[] { ' ' };
+                            bytesFileName = System.Text.Encoding.Default.GetBytes(FileNameChars);
                         }
-                        srOutput.Write(BitConverter.GetBytes((UInt16)bytesFleName.Length), 0, 2);
-                        srOutput.Write(bytesFleName, 0, bytesFleName.Length);
+                        srOutput.Write(BitConverter.GetBytes((UInt16)bytesFileName.Length), 0, 2);
+                        srOutput.Write(bytesFileName, 0, bytesFileName.Length);
                     }
 
-                    CryptoStream encryptStream = new CryptoStream(srOutput, cipher.CreateEncryptor(ASEPasswordW, ASEPasswordW2), CryptoStreamMode.Write);
+                    CryptoStream encryptStream = new CryptoStream(srOutput, cipher.CreateEncryptor(AESKey, AESIV), CryptoStreamMode.Write);
                     try
                     {
                         byte[] bytesCrypt = new byte[CacheSize];
@@ -298,14 +298,14 @@ namespace SecretHolder
 
         public void FileDecrypt(string TargetFilePath, string ToSavePath, string PassStr, bool HeaderSkip, ref long StepNum)
         {
-            byte[] ASEPasswordW;
-            byte[] ASEPasswordW2;
-            SHA512Managed Sha512ASE = new SHA512Managed();
-            ASEPasswordW = Sha512ASE.ComputeHash(Encoding.Default.GetBytes(PassStr));
-            ASEPasswordW = ResizeBytesArray(ASEPasswordW, 32);
-            SHA1Managed Sha1ASE = new SHA1Managed();
-            ASEPasswordW2 = Sha1ASE.ComputeHash(Encoding.Default.GetBytes(PassStr));
-            ASEPasswordW2 = ResizeBytesArray(ASEPasswordW2, 32);
+            byte[] AESKey;
+            byte[] AESIV;
+            SHA512Managed Sha512AES = new SHA512Managed();
+            AESKey = Sha512AES.ComputeHash(Encoding.Default.GetBytes(PassStr));
+            AESKey = ResizeBytesArray(AESKey, 32);
+            SHA1Managed Sha1AES = new SHA1Managed();
+            AESIV = Sha1AES.ComputeHash(Encoding.Default.GetBytes(PassStr));
+            AESIV = ResizeBytesArray(AESIV, 32);
 
 
             int intHeader = HeaderTool.EnFileHeaderSize(TargetFilePath);
@@ -338,7 +338,7 @@ namespace SecretHolder
 
                 using (srInput)
                 using (srOutput)
-                using (CryptoStream decryptStream = new CryptoStream(srOutput, cipher.CreateDecryptor(ASEPasswordW, ASEPasswordW2), CryptoStreamMode.Write))
+                using (CryptoStream decryptStream = new CryptoStream(srOutput, cipher.CreateDecryptor(AESKey, AESIV), CryptoStreamMode.Write))
                 {
                     byte[] bytesCrypt = new byte[CacheSize];
                     long lngOriLength = srInput.Length;

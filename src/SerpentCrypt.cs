@@ -21,18 +21,18 @@ namespace SecretHolder
 
         public SerpentCrypt(string PassStr)
         {
-            byte[] SerpentPasswordW;
-            byte[] SerpentPasswordW2;
+            byte[] SerpentKey;
+            byte[] SerpentIV;
 
             //パスワード生成(AESCryptと同じ方式)
             SHA512Managed Sha512Serpent = new SHA512Managed();
-            SerpentPasswordW = Sha512Serpent.ComputeHash(Encoding.Default.GetBytes(PassStr));
-            SerpentPasswordW = AESCrypt.ResizeBytesArray(SerpentPasswordW, 32);
+            SerpentKey = Sha512Serpent.ComputeHash(Encoding.Default.GetBytes(PassStr));
+            SerpentKey = AESCrypt.ResizeBytesArray(SerpentKey, 32);
             SHA1Managed Sha1Serpent = new SHA1Managed();
-            SerpentPasswordW2 = Sha1Serpent.ComputeHash(Encoding.Default.GetBytes(PassStr));
-            SerpentPasswordW2 = AESCrypt.ResizeBytesArray(SerpentPasswordW2, BlockSize);
+            SerpentIV = Sha1Serpent.ComputeHash(Encoding.Default.GetBytes(PassStr));
+            SerpentIV = AESCrypt.ResizeBytesArray(SerpentIV, BlockSize);
 
-            ParametersWithIV KeyAndIV = new ParametersWithIV(new KeyParameter(SerpentPasswordW), SerpentPasswordW2);
+            ParametersWithIV KeyAndIV = new ParametersWithIV(new KeyParameter(SerpentKey), SerpentIV);
             Encryptor = new CbcBlockCipher(new SerpentEngine());
             Encryptor.Init(true, KeyAndIV);
             Decryptor = new CbcBlockCipher(new SerpentEngine());
