@@ -9,7 +9,7 @@ namespace SecretHolder
     {
         public bool FileGroup;
         public bool PassTrueBinary;
-        public bool NAbleIfFalt;
+        public bool WriteIfWrongPassword;
         //パスワード正の判定バイナリ
         public byte[] CheckBinarys = new byte[16];
         public OriginalDateTime ODT = new OriginalDateTime(DateTime.Now);

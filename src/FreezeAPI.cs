@@ -92,7 +92,7 @@ namespace SecretHolder
                 }
 
                 string Command = sbLine.ToString();
-                CommandExcute(Command);
+                CommandExecute(Command);
             }
         }
 
@@ -103,22 +103,22 @@ namespace SecretHolder
                 string sLine;
 
                 sLine = string.Format((AppendOp == true ? "-u " : "") + "-0 -r -g -q -S \"{0}\" \"{1}\"\\ \"{2}\\*\"", sZipFilePath, (System.IO.Directory.GetParent(sFolderPath) ?? new DirectoryInfo(sFolderPath)).FullName, sFolderPath);
-                CommandExcute(sLine);
+                CommandExecute(sLine);
             }
         }
 
-        public void LZHUnFreeze(string sLzhFilePath, string sDustFolder)
+        public void LZHUnFreeze(string sLzhFilePath, string sDestFolder)
         {
             string sLine;
-            sLine = "-x -r2 -jf0 -jso1 -jm0 \"" + sLzhFilePath + "\" \"" + sDustFolder + "\\\"";//\\がディレクトリ用
-            CommandExcute(sLine);
+            sLine = "-x -r2 -jf0 -jso1 -jm0 \"" + sLzhFilePath + "\" \"" + sDestFolder + "\\\"";//\\がディレクトリ用
+            CommandExecute(sLine);
         }
-        public void fnExtract(string sZipFilePath, string sDustFolder)
+        public void fnExtract(string sZipFilePath, string sDestFolder)
         {
             lock (m_oLockObject)
             {
-                string sLine = string.Format("-x -o -q \"{0}\" \"{1}\\\" *.*", sZipFilePath, sDustFolder);
-                CommandExcute(sLine);
+                string sLine = string.Format("-x -o -q \"{0}\" \"{1}\\\" *.*", sZipFilePath, sDestFolder);
+                CommandExecute(sLine);
             }
         }
         public string FDName(string FilePath)
@@ -134,7 +134,7 @@ namespace SecretHolder
             Buffer = TName[TName.Length - 1];
             return Buffer ;
         }
-        public void CommandExcute(string CommandLineLetter)
+        public void CommandExecute(string CommandLineLetter)
         {
             Microsoft.VisualBasic.Interaction.Shell("\"" + System.Windows.Forms.Application.StartupPath + "\\FAPIs.exe\" " + CommandLineLetter, Microsoft.VisualBasic.AppWinStyle.NormalFocus, true, -1);
         }

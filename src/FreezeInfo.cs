@@ -26,7 +26,7 @@ namespace SecretHolder
             pbFile.Value = PerMill(FilePosition, FileLength);
         }
 
-        public void SettxtProgressText(string ProgressText)
+        public void SetProgressText(string ProgressText)
         {
             txtProgressText.Text = ProgressText;
         }

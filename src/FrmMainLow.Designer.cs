@@ -30,7 +30,7 @@ namespace SecretHolder
             this.cmbMode3 = new System.Windows.Forms.ComboBox();
             this.chkFileGroup = new System.Windows.Forms.CheckBox();
             this.chkPassTrueBinary = new System.Windows.Forms.CheckBox();
-            this.chkNAbleIfFalt = new System.Windows.Forms.CheckBox();
+            this.chkWriteIfWrongPassword = new System.Windows.Forms.CheckBox();
             this.btnEncrypt = new System.Windows.Forms.Button();
             this.btnDecrypt = new System.Windows.Forms.Button();
             this.lblProgress = new System.Windows.Forms.Label();
@@ -148,12 +148,12 @@ namespace SecretHolder
             this.chkPassTrueBinary.Checked = true;
             this.chkPassTrueBinary.Text = "パスワードの確認用データを保存する";
             // 
-            // chkNAbleIfFalt
+            // chkWriteIfWrongPassword
             // 
-            this.chkNAbleIfFalt.Location = new System.Drawing.Point(12, 355);
-            this.chkNAbleIfFalt.Name = "chkNAbleIfFalt";
-            this.chkNAbleIfFalt.Size = new System.Drawing.Size(400, 20);
-            this.chkNAbleIfFalt.Text = "パスワードが違っても書き出す";
+            this.chkWriteIfWrongPassword.Location = new System.Drawing.Point(12, 355);
+            this.chkWriteIfWrongPassword.Name = "chkWriteIfWrongPassword";
+            this.chkWriteIfWrongPassword.Size = new System.Drawing.Size(400, 20);
+            this.chkWriteIfWrongPassword.Text = "パスワードが違っても書き出す";
             // 
             // btnEncrypt
             // 
@@ -195,7 +195,7 @@ namespace SecretHolder
             this.Controls.Add(this.cmbMode3);
             this.Controls.Add(this.chkFileGroup);
             this.Controls.Add(this.chkPassTrueBinary);
-            this.Controls.Add(this.chkNAbleIfFalt);
+            this.Controls.Add(this.chkWriteIfWrongPassword);
             this.Controls.Add(this.btnEncrypt);
             this.Controls.Add(this.btnDecrypt);
             this.Controls.Add(this.lblProgress);
@@ -223,7 +223,7 @@ namespace SecretHolder
         internal System.Windows.Forms.ComboBox cmbMode3;
         internal System.Windows.Forms.CheckBox chkFileGroup;
         internal System.Windows.Forms.CheckBox chkPassTrueBinary;
-        internal System.Windows.Forms.CheckBox chkNAbleIfFalt;
+        internal System.Windows.Forms.CheckBox chkWriteIfWrongPassword;
         private System.Windows.Forms.Button btnEncrypt;
         private System.Windows.Forms.Button btnDecrypt;
         private System.Windows.Forms.Label lblProgress;

@@ -128,7 +128,7 @@ namespace SecretHolder
         private void EncryptPacked(string[] Targets, string BaseName, string[] Passwords, byte[] Modes)
         {
             string PackedPath = BaseName + ".sha";
-            if (new SHArchive().ExtactObject(Targets, PackedPath) == false)
+            if (new SHArchive().PackObject(Targets, PackedPath) == false)
             {
                 return;
             }
@@ -141,7 +141,7 @@ namespace SecretHolder
             EnFileHeaders Header = new EnFileHeaders();
             Header.FileGroup = FileGroup;
             Header.PassTrueBinary = chkPassTrueBinary.Checked;
-            Header.NAbleIfFalt = chkNAbleIfFalt.Checked;
+            Header.WriteIfWrongPassword = chkWriteIfWrongPassword.Checked;
             Header.ODT = new OriginalDateTime(DateTime.Now);
             Header.LoopNum = (byte)Passwords.Length;
             Header.AESMode = Modes;
@@ -153,7 +153,7 @@ namespace SecretHolder
             Header.DecryptedName = Name;
 
             TOUGOUCrypt Crypt = new TOUGOUCrypt();
-            Crypt.SetThreadSeting(Target, SavePath, Header, Passwords);
+            Crypt.SetThreadSetting(Target, SavePath, Header, Passwords);
             RunCrypt(Crypt, Crypt.EncryptFileThread, new FileInfo(Target).Length);
         }
 
@@ -179,7 +179,7 @@ namespace SecretHolder
                 {
                     Passwords[i] = i < Given.Length ? Given[i] : "";
                 }
-                if (Header.PassTrueBinary == true && HeaderTool.PassRealCheck(Header.CheckBinarys, Passwords) == false && Header.NAbleIfFalt == false)
+                if (Header.PassTrueBinary == true && HeaderTool.PassRealCheck(Header.CheckBinarys, Passwords) == false && Header.WriteIfWrongPassword == false)
                 {
                     ShowMessage("「" + Target + "」のパスワードが違います。");
                     continue;
@@ -195,7 +195,7 @@ namespace SecretHolder
                 if (Header.AESStreamNew == true)
                 {
                     TOUGOUCrypt Crypt = new TOUGOUCrypt();
-                    Crypt.SetThreadSeting(Target, SavePath, Passwords);
+                    Crypt.SetThreadSetting(Target, SavePath, Passwords);
                     RunCrypt(Crypt, Crypt.DecryptFileThread, new FileInfo(Target).Length);
                 }
                 else if (Header.AESMode[0] == 1)
@@ -216,7 +216,7 @@ namespace SecretHolder
                     }
                     else
                     {
-                        new SHArchive().UnExtactFile(SavePath, SaveFolder);
+                        new SHArchive().UnpackFile(SavePath, SaveFolder);
                     }
                     File.Delete(SavePath);
                 }

@@ -9,7 +9,7 @@ namespace SecretHolder
 {
     public static class HeaderTool
     {
-        public static void WirteHeader(Stream WriteStream, EnFileHeaders WrittenHeader, string[] PasswordArray)
+        public static void WriteHeader(Stream WriteStream, EnFileHeaders WrittenHeader, string[] PasswordArray)
         {
             byte[] DecryptedNameByte = new byte[1];
             char[] DecryptedNameChar = new char[1];
@@ -22,7 +22,7 @@ namespace SecretHolder
             WriteStream.Write(BitConverter.GetBytes(WrittenHeader.FileGroup), 0, 1);
 
             WriteStream.Write(BitConverter.GetBytes(WrittenHeader.PassTrueBinary), 0, 1);
-            WriteStream.Write(BitConverter.GetBytes(WrittenHeader.NAbleIfFalt), 0, 1);
+            WriteStream.Write(BitConverter.GetBytes(WrittenHeader.WriteIfWrongPassword), 0, 1);
 
 
 
@@ -145,9 +145,9 @@ namespace SecretHolder
 
             DecryptedNameByte = Encoding.Default.GetBytes(DecryptedNameChar);
 
-            SHCrypt mb;//共通鍵暗号
-            mb = new SHCrypt("シーサーは神です。たたえましょう！", false);
-            mb.Encrypt(ref DecryptedNameByte);
+            SHCrypt NameCrypt;//共通鍵暗号
+            NameCrypt = new SHCrypt("シーサーは神です。たたえましょう！", false);
+            NameCrypt.Encrypt(ref DecryptedNameByte);
 
             WriteStream.Write(BitConverter.GetBytes((ushort)DecryptedNameByte.Length), 0, 2);
             WriteStream.Write(DecryptedNameByte, 0, DecryptedNameByte.Length);
@@ -289,7 +289,7 @@ namespace SecretHolder
             ReadBuffer = new byte[3];
             headby.Read(ReadBuffer, 0, 3);
 
-            SHCrypt aes;//共通鍵暗号
+            SHCrypt NameCrypt;//共通鍵暗号
 
             if (ReadBuffer[0] == 0x5A && ReadBuffer[1] == 0x50 && ReadBuffer[2] == 0x43)
             {
@@ -315,7 +315,7 @@ namespace SecretHolder
 
                 ReadBuffer = new byte[1];
                 headby.Read(ReadBuffer, 0, 1);
-                openedfile.NAbleIfFalt = BitConverter.ToBoolean(ReadBuffer, 0);
+                openedfile.WriteIfWrongPassword = BitConverter.ToBoolean(ReadBuffer, 0);
 
 
                 //体験版用判定バイナリ
@@ -383,8 +383,8 @@ namespace SecretHolder
                 ReadBuffer = new byte[NameLength];
                 headby.Read(ReadBuffer, 0, (int)NameLength);
 
-                aes = new SHCrypt("シーサーは神です。たたえましょう！", false);
-                aes.Decrypt(ref ReadBuffer);
+                NameCrypt = new SHCrypt("シーサーは神です。たたえましょう！", false);
+                NameCrypt.Decrypt(ref ReadBuffer);
                 openedfile.DecryptedName = Encoding.Default.GetString(ReadBuffer);
                 openedfile.AbleToDecryptVer = true;
 
@@ -422,7 +422,7 @@ namespace SecretHolder
 
                 ReadBuffer = new byte[1];
                 headby.Read(ReadBuffer, 0, 1);
-                openedfile.NAbleIfFalt = BitConverter.ToBoolean(ReadBuffer, 0);
+                openedfile.WriteIfWrongPassword = BitConverter.ToBoolean(ReadBuffer, 0);
 
                 ReadBuffer = new byte[42];
                 headby.Read(ReadBuffer, 0, 42);
@@ -551,8 +551,8 @@ namespace SecretHolder
                 ReadBuffer = new byte[NameLength];
                 headby.Read(ReadBuffer, 0, (int)NameLength);
 
-                aes = new SHCrypt("シーサーは神です。たたえましょう！", false);
-                aes.Decrypt(ref ReadBuffer);
+                NameCrypt = new SHCrypt("シーサーは神です。たたえましょう！", false);
+                NameCrypt.Decrypt(ref ReadBuffer);
                 openedfile.DecryptedName = Encoding.Default.GetString(ReadBuffer);
             }
             else
@@ -600,7 +600,7 @@ namespace SecretHolder
             ReadBuffer = new byte[3];
             headby.Read(ReadBuffer, 0, 3);
 
-            SHCrypt aes;//共通鍵暗号
+            SHCrypt NameCrypt;//共通鍵暗号
 
             if (ReadBuffer[0] == 0x5A && ReadBuffer[1] == 0x50 && ReadBuffer[2] == 0x43)
             {
@@ -624,7 +624,7 @@ namespace SecretHolder
 
                 ReadBuffer = new byte[1];
                 headby.Read(ReadBuffer, 0, 1);
-                openedfile.NAbleIfFalt = BitConverter.ToBoolean(ReadBuffer, 0);
+                openedfile.WriteIfWrongPassword = BitConverter.ToBoolean(ReadBuffer, 0);
 
 
                 //体験版用判定バイナリ
@@ -692,8 +692,8 @@ namespace SecretHolder
                 ReadBuffer = new byte[NameLength];
                 headby.Read(ReadBuffer, 0, (int)NameLength);
 
-                aes = new SHCrypt("シーサーは神です。たたえましょう！", false);
-                aes.Decrypt(ref ReadBuffer);
+                NameCrypt = new SHCrypt("シーサーは神です。たたえましょう！", false);
+                NameCrypt.Decrypt(ref ReadBuffer);
                 openedfile.DecryptedName = Encoding.Default.GetString(ReadBuffer);
 
                 //ファイル名まで読んだ位置がヘッダの大きさ
@@ -741,7 +741,7 @@ namespace SecretHolder
 
                 ReadBuffer = new byte[1];
                 headby.Read(ReadBuffer, 0, 1);
-                openedfile.NAbleIfFalt = BitConverter.ToBoolean(ReadBuffer, 0);
+                openedfile.WriteIfWrongPassword = BitConverter.ToBoolean(ReadBuffer, 0);
 
                 ReadBuffer = new byte[42];
                 headby.Read(ReadBuffer, 0, 42);
@@ -851,8 +851,8 @@ namespace SecretHolder
                 ReadBuffer = new byte[NameLength];
                 headby.Read(ReadBuffer, 0, (int)NameLength);
 
-                aes = new SHCrypt("シーサーは神です。たたえましょう！", false);
-                aes.Decrypt(ref ReadBuffer);
+                NameCrypt = new SHCrypt("シーサーは神です。たたえましょう！", false);
+                NameCrypt.Decrypt(ref ReadBuffer);
                 openedfile.DecryptedName = Encoding.Default.GetString(ReadBuffer);
                 headby.Close();
                 TargetOpen.Close();
@@ -927,11 +927,11 @@ namespace SecretHolder
         {
             if (Password.Length <= 1)
             {
-                return MD5Compute("");
+                return SHA256Compute("");
             }
             else
             {
-                return MD5Compute(Microsoft.VisualBasic.Strings.Mid(Password, 1, Password.Length - 1));
+                return SHA256Compute(Microsoft.VisualBasic.Strings.Mid(Password, 1, Password.Length - 1));
             }
         }
 
@@ -967,7 +967,7 @@ namespace SecretHolder
             return true;
         }
 
-        private static byte[] MD5Compute(string TargetText)
+        private static byte[] SHA256Compute(string TargetText)
         {
             SHA256Managed Compute = new SHA256Managed();
 
@@ -987,12 +987,12 @@ namespace SecretHolder
 
         }
 
-        private static byte[] MD5Compute(byte[] TargrtBinary)
+        private static byte[] SHA256Compute(byte[] TargetBinary)
         {
             SHA256Managed Compute = new SHA256Managed();
             byte i = 0;
 
-            byte[] encoded = Compute.ComputeHash(TargrtBinary);
+            byte[] encoded = Compute.ComputeHash(TargetBinary);
 
             byte[] computevalue = new byte[16];
 

@@ -33,7 +33,7 @@ namespace SecretHolder
         /// </summary>
         /// <param name="TargetObject">ターゲットファイルです。</param>
         /// <param name="SaveToPath">保存先ファイルのパスです。</param>
-        public bool ExtactObject(string[] TargetObject, string SaveToPath)
+        public bool PackObject(string[] TargetObject, string SaveToPath)
         {
             ProgressForm = new FreezeInfo ();
 
@@ -41,11 +41,11 @@ namespace SecretHolder
             ProgressForm.SetProgress(1, 0, 0, 0);
             ProgressForm.Show();
 
-            int SearchForder = 0;
+            int ObjectIndex = 0;
 
             int BaseInt = 0;
             //圧縮するファイルとフォルダの計算
-            long FileLong = 0;
+            long FolderCount = 0;
 
             byte[] TBuffer;
             string[] TFilePath;
@@ -59,16 +59,16 @@ namespace SecretHolder
                 TBuffer = new byte[] { 90, 80, 166, 206 };
                 SaveStream.Write(TBuffer, 0, 4);//ヘッダー書き込み
                 //展開しようとするファイルがあるかどうか検索
-                for (; SearchForder < TargetObject.Length; SearchForder++)
+                for (; ObjectIndex < TargetObject.Length; ObjectIndex++)
                 {
-                    if (Directory.Exists(TargetObject[SearchForder]) == true)
+                    if (Directory.Exists(TargetObject[ObjectIndex]) == true)
                     {
-                        FileLong += 1;
+                        FolderCount += 1;
                     
                         try
                         {
-                            //対象となるのは、FileとForder
-                            TFilePath = Directory.GetDirectories(TargetObject[SearchForder],"*",SearchOption.AllDirectories);
+                            //対象となるのは、FileとFolder
+                            TFilePath = Directory.GetDirectories(TargetObject[ObjectIndex],"*",SearchOption.AllDirectories);
                         }
                         catch
                         {
@@ -78,21 +78,21 @@ namespace SecretHolder
                             return false;
                         }
                     
-                        FileLong += TFilePath.Length;
+                        FolderCount += TFilePath.Length;
                     }
                 }
-                SearchForder = 0;
+                ObjectIndex = 0;
                 ////レコード数を書き込み
-                SaveStream.Write(BitConverter.GetBytes(FileLong), 0, 8);
-                for (; SearchForder < TargetObject.Length; SearchForder++)
+                SaveStream.Write(BitConverter.GetBytes(FolderCount), 0, 8);
+                for (; ObjectIndex < TargetObject.Length; ObjectIndex++)
                 {
-                    if (Directory.Exists(TargetObject[SearchForder]) == true)
+                    if (Directory.Exists(TargetObject[ObjectIndex]) == true)
                     {
-                        BaseInt = BaseStrLong(TargetObject[SearchForder]);
-                        TBuffer = System.Text.Encoding.Default.GetBytes(TargetObject[SearchForder].Substring(BaseInt));
+                        BaseInt = BaseStrLong(TargetObject[ObjectIndex]);
+                        TBuffer = System.Text.Encoding.Default.GetBytes(TargetObject[ObjectIndex].Substring(BaseInt));
                         SaveStream.Write(BitConverter.GetBytes(TBuffer.Length), 0, 4);//文字列の長さを書き込み、
                         SaveStream.Write(TBuffer, 0, TBuffer.Length);
-                        TFilePath = Directory.GetDirectories(TargetObject[SearchForder], "*", SearchOption.AllDirectories);//ファイル名取得
+                        TFilePath = Directory.GetDirectories(TargetObject[ObjectIndex], "*", SearchOption.AllDirectories);//ファイル名取得
                         H = 0;
 
                         for (; H < TFilePath.Length; H++)//ファイル保存ループ
@@ -107,7 +107,7 @@ namespace SecretHolder
                 H = 0;
                 TFilePath = null;
                 BaseInt = 0;
-                SearchForder = 0;
+                ObjectIndex = 0;
 
                 //データの記録を開始
                 //レコード数のアップ
@@ -115,41 +115,41 @@ namespace SecretHolder
                 long TFileOutPut = 0 , TProgress = 0 ;
 
                 //ファイルとフォルダの計算
-                for (; SearchForder < TargetObject.Length; SearchForder++)
+                for (; ObjectIndex < TargetObject.Length; ObjectIndex++)
                 {
-                    if (File.Exists(TargetObject[SearchForder]))
+                    if (File.Exists(TargetObject[ObjectIndex]))
                     {//存在したら
                         TFileOutPut +=1 ;
                     }
                     else
                     {//なければフォルダ
-                        TFileOutPut += Directory.GetFiles(TargetObject[SearchForder], "*", SearchOption.AllDirectories).Length;
+                        TFileOutPut += Directory.GetFiles(TargetObject[ObjectIndex], "*", SearchOption.AllDirectories).Length;
                     }
                 }
                 SaveStream.Write(BitConverter.GetBytes(TFileOutPut), 0, 8);
 
 
-                SearchForder = 0;
-                for (; SearchForder < TargetObject.Length; SearchForder++)
+                ObjectIndex = 0;
+                for (; ObjectIndex < TargetObject.Length; ObjectIndex++)
                 {
-                    if (File.Exists(TargetObject[SearchForder]))
+                    if (File.Exists(TargetObject[ObjectIndex]))
                     {//存在したら
-                        ProgressForm.SettxtProgressText(TargetObject[SearchForder]);
+                        ProgressForm.SetProgressText(TargetObject[ObjectIndex]);
                         ProgressForm.SetProgress(TFileOutPut, TProgress, 0, 0);
 
-                        BaseInt = BaseStrLong(TargetObject[SearchForder]);//相対パス決定用整数
-                        TBuffer = System.Text.Encoding.Default.GetBytes(TargetObject[SearchForder].Substring(BaseInt));
+                        BaseInt = BaseStrLong(TargetObject[ObjectIndex]);//相対パス決定用整数
+                        TBuffer = System.Text.Encoding.Default.GetBytes(TargetObject[ObjectIndex].Substring(BaseInt));
                         SaveStream.Write(BitConverter.GetBytes(TBuffer.Length), 0, 4);//文字列の長さを書き込み、
                         SaveStream.Write(TBuffer, 0, TBuffer.Length);
 
                         //ファイル名出力後ファイルデータ記録
                         try
                         {
-                            TargetStream = File.Open(TargetObject[SearchForder], FileMode.Open, FileAccess.Read);
+                            TargetStream = File.Open(TargetObject[ObjectIndex], FileMode.Open, FileAccess.Read);
                         }
                         catch
                         {
-                            TargetStream = File.Open(TargetObject[SearchForder], FileMode.Open, FileAccess.Read, FileShare.ReadWrite);
+                            TargetStream = File.Open(TargetObject[ObjectIndex], FileMode.Open, FileAccess.Read, FileShare.ReadWrite);
                         }
                         SaveStream.Write(BitConverter.GetBytes(TargetStream.Length), 0, 8);// ファイルの大きさをあらかじめ記録しておく
                         while (TargetStream.Position < TargetStream.Length)
@@ -175,13 +175,13 @@ namespace SecretHolder
                     }
                     else
                     {//フォルダ
-                        BaseInt = BaseStrLong(TargetObject[SearchForder]);//相対パス決定用整数
+                        BaseInt = BaseStrLong(TargetObject[ObjectIndex]);//相対パス決定用整数
                         H = 0;//逐次加算して、最後保存するファイル数が一致したら終了する
-                        TFilePath = Directory.GetFiles(TargetObject[SearchForder], "*", SearchOption.AllDirectories);
+                        TFilePath = Directory.GetFiles(TargetObject[ObjectIndex], "*", SearchOption.AllDirectories);
                         //ファイル名出力後ファイルデータ記録
                         while (H < TFilePath.Length)
                         {
-                            ProgressForm.SettxtProgressText(TFilePath[H]);
+                            ProgressForm.SetProgressText(TFilePath[H]);
                             ProgressForm.SetProgress(TFileOutPut, TProgress, 0, 0);
 
                             TBuffer = System.Text.Encoding.Default.GetBytes(TFilePath[H].Substring(BaseInt));
@@ -242,7 +242,7 @@ namespace SecretHolder
         /// </summary>
         /// <param name="TargetFile">ターゲットファイルです。</param>
         /// <param name="MadePath">展開先の親フォルダです。</param>
-        public void UnExtactFile(string TargetFile,string MadePath)
+        public void UnpackFile(string TargetFile,string MadePath)
         {
             ProgressForm = new FreezeInfo();
 
@@ -273,7 +273,7 @@ namespace SecretHolder
             {
                 ArchiveFile = File.Open(TargetFile, FileMode.Open, FileAccess.Read, FileShare.ReadWrite);
             }
-            Stream TExtactStream;
+            Stream TUnpackStream;
             long i = 0;
             long TFileLength = 0;
 
@@ -317,15 +317,15 @@ namespace SecretHolder
             ArchiveFile.Read(buffer, 0, 8);
             TFileLength = BitConverter.ToInt64(buffer, 0);
             //フォルダ再生成ループ
-            int buffingint = 0;
+            int PathLength = 0;
             for (; i < TFileLength; i++)
             {
                 //レコード所得
                 buffer = new byte[4];
                 ArchiveFile.Read(buffer, 0, 4);
-                buffingint = BitConverter.ToInt32(buffer, 0);
-                buffer = new byte[buffingint];
-                ArchiveFile.Read(buffer, 0, (int)(buffingint));
+                PathLength = BitConverter.ToInt32(buffer, 0);
+                buffer = new byte[PathLength];
+                ArchiveFile.Read(buffer, 0, (int)(PathLength));
                 try
                 {
                     TFilePath = System.Text.Encoding.Default.GetString(buffer);
@@ -343,7 +343,7 @@ namespace SecretHolder
             i = 0;
             buffer = null;
 
-            long BuffingInt64 = 0;
+            long DoneFiles = 0;
             long RecordNumber = 0;
 
             //あらかじめファイル数を取得
@@ -363,9 +363,9 @@ namespace SecretHolder
                 ArchiveFile.Read(buffer, 0, (int)(TFileLength));
 
                 TFilePath = SetMadePath + System.Text.Encoding.Default.GetString(buffer);
-                ProgressForm.SettxtProgressText(TFilePath);
-                BuffingInt64 += 1; //頭かく数
-                ProgressForm.SetProgress(RecordNumber, BuffingInt64, 0, 0);
+                ProgressForm.SetProgressText(TFilePath);
+                DoneFiles += 1; //頭かく数
+                ProgressForm.SetProgress(RecordNumber, DoneFiles, 0, 0);
                                 
                 //ファイルデータの長さを取得
                 buffer = new byte[8];
@@ -380,10 +380,10 @@ namespace SecretHolder
                     continue;
                 }
                 long TFileEnd = ArchiveFile.Position + TFileLength;
-                TExtactStream = null;
+                TUnpackStream = null;
                 try
                 {
-                    TExtactStream = File.Open(TFilePath, FileMode.Create);
+                    TUnpackStream = File.Open(TFilePath, FileMode.Create);
 
                     i = 0;
                     while (i < TFileLength)
@@ -397,18 +397,18 @@ namespace SecretHolder
                             buffer = new byte[TFileLength - i];
                         }
                         ArchiveFile.Read(buffer, 0, buffer.Length);
-                        TExtactStream.Write(buffer, 0, buffer.Length);
-                        ProgressForm.SetProgress(RecordNumber, BuffingInt64, TFileLength, i);
+                        TUnpackStream.Write(buffer, 0, buffer.Length);
+                        ProgressForm.SetProgress(RecordNumber, DoneFiles, TFileLength, i);
                         i += buffer.Length;
                         buffer = null;
                     }
-                    TExtactStream.Close();
+                    TUnpackStream.Close();
                 }
                 catch
                 {
-                    if (TExtactStream != null)
+                    if (TUnpackStream != null)
                     {
-                        TExtactStream.Close();
+                        TUnpackStream.Close();
                     }
                     //書けなかったファイルのデータを飛ばして次のレコードへ
                     ArchiveFile.Seek(TFileEnd, SeekOrigin.Begin);

@@ -189,7 +189,7 @@ namespace SecretHolder
 
             byte byCBCNum = EFH.CBCNum[PhaseNumF0];
             bool bCalDo = EFH.CalDo[PhaseNumF0];
-            bool bSuffleDo = EFH.ShuffleDo[PhaseNumF0];
+            bool bShuffleDo = EFH.ShuffleDo[PhaseNumF0];
             bool bXORDo = EFH.XORDo[PhaseNumF0];
 
 
@@ -205,7 +205,7 @@ namespace SecretHolder
                     FixedBinary[j - x] = TargetBinary[j];
                 for (j = x; j <= x + 127; j++)
                     ReturnedBinary[j - x] = bCalDo ? NewestCalBinary(false, NewCBCData.PassWays[j - x], NewCBCData.PassCodes[j - x], TargetBinary[j]) : TargetBinary[j];
-                if (bSuffleDo) ReturnedBinary = BinaryShuffle128(false, NewCBCData.ShuffleWay128, ReturnedBinary);
+                if (bShuffleDo) ReturnedBinary = BinaryShuffle128(false, NewCBCData.ShuffleWay128, ReturnedBinary);
                 for (j = x; j <= x + 127; j++)
                     TargetBinary[j] = ReturnedBinary[j - x];
 
@@ -443,7 +443,7 @@ namespace SecretHolder
                         TargetBinary[j] = NewestCalBinary(false, NewCBCData.PassWays[j - DevMod], NewCBCData.PassCodes[j - DevMod], TargetBinary[j]);
                 }
 
-                if (bSuffleDo)
+                if (bShuffleDo)
                 {
                     byte[] ShuffleKeyed = new byte[DevModCounter];
                     byte[] BinaryToInsert = new byte[DevModCounter];

@@ -26,7 +26,7 @@ namespace SecretHolder
                     File.Delete(ToSavePath);
                 }
                 FSW = new FileStream(ToSavePath, FileMode.Create);
-                byte[] ByteDocodeWork = new byte[1] { 0 };
+                byte[] ByteDecodeWork = new byte[1] { 0 };
                 char[] CharDecodeWork = new char[1] { '\0' };
 
                 //ここからヘッダーを作る
@@ -38,7 +38,7 @@ namespace SecretHolder
                         10);
                     FSW.Write(BitConverter.GetBytes(HowToCrypt.FileGroup), 0, 1);
                     FSW.Write(BitConverter.GetBytes(HowToCrypt.PassTrueBinary), 0, 1);
-                    FSW.Write(BitConverter.GetBytes(HowToCrypt.NAbleIfFalt), 0, 1);
+                    FSW.Write(BitConverter.GetBytes(HowToCrypt.WriteIfWrongPassword), 0, 1);
 
                     if (HowToCrypt.PassTrueBinary == true)
                     {
@@ -142,10 +142,10 @@ namespace SecretHolder
                     FSW.Write(new byte[116], 0, 116);
                     //出口データを長さ付きで書く
                     CharDecodeWork = HowToCrypt.DecryptedName.ToCharArray();
-                    ByteDocodeWork = Encoding.Default.GetBytes(CharDecodeWork);
-                    new SHCrypt("シーサーは神です。たたえましょう！", false).Encrypt(ref ByteDocodeWork);
-                    FSW.Write(BitConverter.GetBytes((UInt16)ByteDocodeWork.Length), 0, 2);
-                    FSW.Write(ByteDocodeWork, 0, ByteDocodeWork.Length);
+                    ByteDecodeWork = Encoding.Default.GetBytes(CharDecodeWork);
+                    new SHCrypt("シーサーは神です。たたえましょう！", false).Encrypt(ref ByteDecodeWork);
+                    FSW.Write(BitConverter.GetBytes((UInt16)ByteDecodeWork.Length), 0, 2);
+                    FSW.Write(ByteDecodeWork, 0, ByteDecodeWork.Length);
                 }
                 int i = 0;
                 int j = 0;

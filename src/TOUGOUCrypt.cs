@@ -30,14 +30,14 @@ namespace SecretHolder
             ProgressText = "";
             CacheSize = intCacheSize;
         }
-        public void SetThreadSeting(string TargetFile, string SavePath,EnFileHeaders EncryptHeader, string[] PassArray)
+        public void SetThreadSetting(string TargetFile, string SavePath,EnFileHeaders EncryptHeader, string[] PassArray)
         {
             TinFilePath = TargetFile;
             ToutFilePath = SavePath;
             TEncryptHeader = EncryptHeader;
             TPasswordArray = PassArray;
         }
-        public void SetThreadSeting(string TargetFile, string SavePath ,string[] PassArray)
+        public void SetThreadSetting(string TargetFile, string SavePath ,string[] PassArray)
         {
             TinFilePath = TargetFile;
             ToutFilePath = SavePath;
@@ -54,12 +54,12 @@ namespace SecretHolder
             Stream TOriginalFileStream = File.Open(TinFilePath, FileMode.Open, FileAccess.Read);
             Stream TTargetFile = File.Open(ToutFilePath, FileMode.Create, FileAccess.Write);
             //ヘッダー書き込み
-            HeaderTool.WirteHeader(TTargetFile, TEncryptHeader, TPasswordArray);
+            HeaderTool.WriteHeader(TTargetFile, TEncryptHeader, TPasswordArray);
 
             byte[] TBuffer = new byte[CacheSize];
             long TFilePosition = TOriginalFileStream.Length;
-            long TMaxPostion = TFilePosition - CacheSize;
-            long TxtSpe = 0;
+            long TMaxPosition = TFilePosition - CacheSize;
+            long TStepNum = 0;
 
             SHCrypt SHC1 = new SHCrypt(TPasswordArray[0], true);
             SHCrypt SHC2 = new SHCrypt((TEncryptHeader.LoopNum >= 2) ? TPasswordArray[1] : "", true);
@@ -74,14 +74,14 @@ namespace SecretHolder
             SerpentCrypt SC3 = new SerpentCrypt((TEncryptHeader.LoopNum == 3) ? TPasswordArray[2] : "");
 
             ProgressText = "データを暗号化中(" + TEncryptHeader.LoopNum + "重の暗号化)";
-            while (TOriginalFileStream.Position < TMaxPostion)
+            while (TOriginalFileStream.Position < TMaxPosition)
             {
                 TOriginalFileStream.Read(TBuffer, 0, CacheSize);//バッファーにデータを読み込む
 
                 switch (TEncryptHeader.AESMode[0])
                 {
                     case 0:
-                        SHC1.SpecialNewEncrypt(ref TBuffer, TEncryptHeader, 0, ref TxtSpe);
+                        SHC1.SpecialNewEncrypt(ref TBuffer, TEncryptHeader, 0, ref TStepNum);
                         break;
                     case 1:
                         AESC1.ProcessBinary(ref TBuffer, false);
@@ -95,7 +95,7 @@ namespace SecretHolder
                     switch (TEncryptHeader.AESMode[1])
                     {
                         case 0:
-                            SHC2.SpecialNewEncrypt(ref TBuffer, TEncryptHeader, 1, ref TxtSpe);
+                            SHC2.SpecialNewEncrypt(ref TBuffer, TEncryptHeader, 1, ref TStepNum);
                             break;
                         case 1:
                             AESC2.ProcessBinary(ref TBuffer, false);
@@ -110,7 +110,7 @@ namespace SecretHolder
                     switch (TEncryptHeader.AESMode[2])
                     {
                         case 0:
-                            SHC3.SpecialNewEncrypt(ref TBuffer, TEncryptHeader, 2, ref TxtSpe);
+                            SHC3.SpecialNewEncrypt(ref TBuffer, TEncryptHeader, 2, ref TStepNum);
                             break;
                         case 1:
                             AESC3.ProcessBinary(ref TBuffer, false);
@@ -132,7 +132,7 @@ namespace SecretHolder
             switch (TEncryptHeader.AESMode[0])
             {
                 case 0:
-                    SHC1.SpecialNewEncrypt(ref TBuffer, TEncryptHeader, 0, ref TxtSpe);
+                    SHC1.SpecialNewEncrypt(ref TBuffer, TEncryptHeader, 0, ref TStepNum);
                     break;
                 case 1:
                     AESC1.ProcessBinary(ref TBuffer, true);
@@ -146,7 +146,7 @@ namespace SecretHolder
                 switch (TEncryptHeader.AESMode[1])
                 {
                     case 0:
-                        SHC2.SpecialNewEncrypt(ref TBuffer, TEncryptHeader, 1, ref TxtSpe);
+                        SHC2.SpecialNewEncrypt(ref TBuffer, TEncryptHeader, 1, ref TStepNum);
                         break;
                     case 1:
                         AESC2.ProcessBinary(ref TBuffer, true);
@@ -161,7 +161,7 @@ namespace SecretHolder
                 switch (TEncryptHeader.AESMode[2])
                 {
                     case 0:
-                        SHC3.SpecialNewEncrypt(ref TBuffer, TEncryptHeader, 2, ref TxtSpe);
+                        SHC3.SpecialNewEncrypt(ref TBuffer, TEncryptHeader, 2, ref TStepNum);
                         break;
                     case 1:
                         AESC3.ProcessBinary(ref TBuffer, true);
@@ -201,8 +201,8 @@ namespace SecretHolder
                 //暗号化解除作業準備
                 byte[] TBuffer = new byte[CacheSize];
                 long TFilePosition = TOriginalFileStream.Length;
-                long TMaxPostion = TFilePosition - CacheSize - TOriginalFileStream.Position;
-                long TxtSpe = 0;
+                long TMaxPosition = TFilePosition - CacheSize - TOriginalFileStream.Position;
+                long TStepNum = 0;
 
                 SHCrypt SHC1 = new SHCrypt(TPasswordArray[0], true);
                 SHCrypt SHC2 = new SHCrypt((TEncryptHeader.LoopNum >= 2) ? TPasswordArray[1] : "", true);
@@ -219,7 +219,7 @@ namespace SecretHolder
                 ProgressText = "データを復号中(" + TEncryptHeader.LoopNum + "重の復号)";
 
                 //メインループ
-                while (TOriginalFileStream.Position < TMaxPostion)
+                while (TOriginalFileStream.Position < TMaxPosition)
                 {
                     TBuffer = new byte[CacheSize];
                     TOriginalFileStream.Read(TBuffer, 0, CacheSize);//バッファーにデータを読み込む
@@ -230,7 +230,7 @@ namespace SecretHolder
                         switch (TEncryptHeader.AESMode[2])
                         {
                             case 0:
-                                SHC3.SpecialNewDecrypt(ref TBuffer, TEncryptHeader, 2, ref TxtSpe);
+                                SHC3.SpecialNewDecrypt(ref TBuffer, TEncryptHeader, 2, ref TStepNum);
                                 break;
                             case 1:
                                 AESC3.ProcessBinary(ref TBuffer, false);
@@ -245,7 +245,7 @@ namespace SecretHolder
                         switch (TEncryptHeader.AESMode[1])
                         {
                             case 0:
-                                SHC2.SpecialNewDecrypt(ref TBuffer, TEncryptHeader, 1, ref TxtSpe);
+                                SHC2.SpecialNewDecrypt(ref TBuffer, TEncryptHeader, 1, ref TStepNum);
                                 break;
                             case 1:
                                 AESC2.ProcessBinary(ref TBuffer, false);
@@ -258,7 +258,7 @@ namespace SecretHolder
                     switch (TEncryptHeader.AESMode[0])
                     {
                         case 0:
-                            SHC1.SpecialNewDecrypt(ref TBuffer, TEncryptHeader, 0, ref TxtSpe);
+                            SHC1.SpecialNewDecrypt(ref TBuffer, TEncryptHeader, 0, ref TStepNum);
                             break;
                         case 1:
                             AESC1.ProcessBinary(ref TBuffer, false);
@@ -282,7 +282,7 @@ namespace SecretHolder
                     switch (TEncryptHeader.AESMode[2])
                     {
                         case 0:
-                            SHC3.SpecialNewDecrypt(ref TBuffer, TEncryptHeader, 2, ref TxtSpe);
+                            SHC3.SpecialNewDecrypt(ref TBuffer, TEncryptHeader, 2, ref TStepNum);
                             break;
                         case 1:
                             AESC3.ProcessBinary(ref TBuffer, true);
@@ -297,7 +297,7 @@ namespace SecretHolder
                     switch (TEncryptHeader.AESMode[1])
                     {
                         case 0:
-                            SHC2.SpecialNewDecrypt(ref TBuffer, TEncryptHeader, 1, ref TxtSpe);
+                            SHC2.SpecialNewDecrypt(ref TBuffer, TEncryptHeader, 1, ref TStepNum);
                             break;
                         case 1:
                             AESC2.ProcessBinary(ref TBuffer, true);
@@ -310,7 +310,7 @@ namespace SecretHolder
                 switch (TEncryptHeader.AESMode[0])
                 {
                     case 0:
-                        SHC1.SpecialNewDecrypt(ref TBuffer, TEncryptHeader, 0, ref TxtSpe);
+                        SHC1.SpecialNewDecrypt(ref TBuffer, TEncryptHeader, 0, ref TStepNum);
                         break;
                     case 1:
                         AESC1.ProcessBinary(ref TBuffer, true);

@@ -22,9 +22,9 @@ namespace SecretHolder.Tests
                 Files.Make("in/dir/two.bin", 6000000);
                 Files.Make("in/dir/sub/three.bin", 0);
                 Directory.CreateDirectory(Files.PathOf("in/dir/empty"));
-                Assert.True(new SHArchive().ExtactObject(new string[] { One, Files.PathOf("in/dir") }, Files.PathOf("packed.sha")));
+                Assert.True(new SHArchive().PackObject(new string[] { One, Files.PathOf("in/dir") }, Files.PathOf("packed.sha")));
 
-                new SHArchive().UnExtactFile(Files.PathOf("packed.sha"), Files.PathOf("out"));
+                new SHArchive().UnpackFile(Files.PathOf("packed.sha"), Files.PathOf("out"));
                 AssertSameFile(One, Files.PathOf("out/one.txt"));
                 AssertSameFile(Files.PathOf("in/dir/two.bin"), Files.PathOf("out/dir/two.bin"));
                 AssertSameFile(Files.PathOf("in/dir/sub/three.bin"), Files.PathOf("out/dir/sub/three.bin"));
@@ -51,16 +51,16 @@ namespace SecretHolder.Tests
         }
 
         [Fact]
-        public void UnExtactFileGoesOnPastAFileItCannotWrite()
+        public void UnpackFileGoesOnPastAFileItCannotWrite()
         {
             using (TestFiles Files = new TestFiles())
             {
                 string[] Targets = new string[] { Files.Make("in/a.txt", 100), Files.Make("in/b.txt", 3000), Files.Make("in/c.txt", 200) };
-                Assert.True(new SHArchive().ExtactObject(Targets, Files.PathOf("packed.sha")));
+                Assert.True(new SHArchive().PackObject(Targets, Files.PathOf("packed.sha")));
                 //a folder already stands where b.txt would go
                 Directory.CreateDirectory(Files.PathOf("out/b.txt"));
 
-                AnsweringMessages(() => new SHArchive().UnExtactFile(Files.PathOf("packed.sha"), Files.PathOf("out")));
+                AnsweringMessages(() => new SHArchive().UnpackFile(Files.PathOf("packed.sha"), Files.PathOf("out")));
                 AssertSameFile(Targets[0], Files.PathOf("out/a.txt"));
                 AssertSameFile(Targets[2], Files.PathOf("out/c.txt"));
             }

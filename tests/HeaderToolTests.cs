@@ -15,7 +15,7 @@ namespace SecretHolder.Tests
             Header.AESStreamNew = true;
             Header.DecryptedName = "report.txt";
             TOUGOUCrypt Crypt = new TOUGOUCrypt();
-            Crypt.SetThreadSeting(Original, Files.PathOf("report.shx"), Header, Passwords);
+            Crypt.SetThreadSetting(Original, Files.PathOf("report.shx"), Header, Passwords);
             Crypt.EncryptFileThread();
             return Files.PathOf("report.shx");
         }

@@ -106,7 +106,7 @@ namespace SecretHolder.Tests
                 Header.AESStreamNew = true;
                 Header.DecryptedName = "packed.zip";
                 TOUGOUCrypt Crypt = new TOUGOUCrypt();
-                Crypt.SetThreadSeting(Files.PathOf("packed.zip"), Files.PathOf("packed.shx"), Header, new string[] { "pass" });
+                Crypt.SetThreadSetting(Files.PathOf("packed.zip"), Files.PathOf("packed.shx"), Header, new string[] { "pass" });
                 Crypt.EncryptFileThread();
                 File.Delete(Files.PathOf("packed.zip"));
 
@@ -143,7 +143,7 @@ namespace SecretHolder.Tests
                 }
                 using (TestWindow Window = new TestWindow(Files.PathOf("b.txt")).Passwords("right"))
                 {
-                    Window.chkNAbleIfFalt.Checked = true;
+                    Window.chkWriteIfWrongPassword.Checked = true;
                     Window.EncryptTargets();
                 }
                 File.Delete(Files.PathOf("a.txt"));

@@ -35,12 +35,12 @@ namespace SecretHolder.Tests
                     Header.DecryptedName = "plain";
 
                     TOUGOUCrypt Crypt = new TOUGOUCrypt();
-                    Crypt.SetThreadSeting(Original, Original + ".shx", Header, Passwords);
+                    Crypt.SetThreadSetting(Original, Original + ".shx", Header, Passwords);
                     Crypt.EncryptFileThread();
                     Assert.True(Crypt.FinishFlag);
 
                     Crypt = new TOUGOUCrypt();
-                    Crypt.SetThreadSeting(Original + ".shx", Original + ".back", Passwords);
+                    Crypt.SetThreadSetting(Original + ".shx", Original + ".back", Passwords);
                     Crypt.DecryptFileThread();
                     Assert.Equal(File.ReadAllBytes(Original), File.ReadAllBytes(Original + ".back"));
                 }
