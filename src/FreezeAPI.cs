@@ -56,13 +56,13 @@ namespace SecretHolder
             {
                 if (Directory.Exists(TargetObject[i]))
                 {
-                    fnCompressFolder(TargetObject[i], SaveToFilePath, i == 0 ? true : false);
+                    fnCompressFolder(TargetObject[i], SaveToFilePath, i == 0);
                 }
                 else if (File.Exists(TargetObject[i]))
                 {
                     FileList.Clear();
                     FileList.Add(TargetObject[i]);
-                    fnCompressFiles(FileList, SaveToFilePath, i == 0 ? true : false);
+                    fnCompressFiles(FileList, SaveToFilePath, i == 0);
                 }
                 System.Windows.Forms.Application.DoEvents();
             }
@@ -129,8 +129,7 @@ namespace SecretHolder
                 return Buffer ;
             }
 
-            string[] TName = new string[1];
-            TName = FilePath.Split(new char[] {'\\'});
+            string[] TName = FilePath.Split(new char[] {'\\'});
             Buffer = TName[TName.Length - 1];
             return Buffer ;
         }

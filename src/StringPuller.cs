@@ -12,8 +12,7 @@ public class StringPuller {
 				iLength = TargetStr.Length;
 			}
 
-			char[] CArr = new char[0];
-			CArr = TargetStr.ToCharArray();
+			char[] CArr = TargetStr.ToCharArray();
 			
 			for ( int i = 0 ; i <= iLength - 1 ; i++ ) {
                 ReturnStr.Append(CArr[i]);
@@ -30,8 +29,7 @@ public class StringPuller {
 				iLength = TargetStr.Length;
 			}
 
-			char[] CArr = new char[0];
-			CArr = TargetStr.ToCharArray();
+			char[] CArr = TargetStr.ToCharArray();
 			
             // Takes the last iLength characters. For "abcdef" and 2 the loop starts at index 4 and
             // gives "ef".
@@ -60,8 +58,7 @@ public class StringPuller {
 				iLength = TargetStr.Length + 1 - StartPoint;
 			}
 
-			char[] CArr = new char[0];
-			CArr = TargetStr.ToCharArray();
+			char[] CArr = TargetStr.ToCharArray();
 			
 			// Indexes are 0-based, so they run from StartPoint-1 to StartPoint-2+iLength
 			// inclusive.
