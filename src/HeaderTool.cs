@@ -11,8 +11,8 @@ namespace SecretHolder
     {
         public static void WriteHeader(Stream WriteStream, EnFileHeaders WrittenHeader, string[] PasswordArray)
         {
-            byte[] DecryptedNameByte = new byte[1];
-            char[] DecryptedNameChar = new char[1];
+            byte[] DecryptedNameByte;
+            char[] DecryptedNameChar;
 
             ushort BuildVer;
             byte[] hd;
@@ -145,8 +145,7 @@ namespace SecretHolder
 
             DecryptedNameByte = Encoding.Default.GetBytes(DecryptedNameChar);
 
-            SHCrypt NameCrypt;//共通鍵暗号
-            NameCrypt = new SHCrypt("シーサーは神です。たたえましょう！", false);
+            SHCrypt NameCrypt = new SHCrypt("シーサーは神です。たたえましょう！", false);//共通鍵暗号
             NameCrypt.Encrypt(ref DecryptedNameByte);
 
             WriteStream.Write(BitConverter.GetBytes((ushort)DecryptedNameByte.Length), 0, 2);
@@ -155,8 +154,7 @@ namespace SecretHolder
 
         public static void SkipHeader(Stream ReadStream) {
             long NameLength = 0;
-            byte[] ReadBuffer = new byte[1];
-            ReadBuffer = new byte[3];
+            byte[] ReadBuffer = new byte[3];
             ReadStream.Read(ReadBuffer, 0, 3);
 
             if (ReadBuffer[0] == 0x5A && ReadBuffer[1] == 0x50 && ReadBuffer[2] == 0x43)
@@ -285,7 +283,6 @@ namespace SecretHolder
 
             long NameLength = 0;
 
-            ReadBuffer = new byte[1];
             ReadBuffer = new byte[3];
             headby.Read(ReadBuffer, 0, 3);
 
@@ -396,7 +393,7 @@ namespace SecretHolder
                 ReadBuffer = new byte[7];
                 headby.Read(ReadBuffer, 0, 7);
 
-                if ((int)ReadBuffer[0] != 0x58 || (int)ReadBuffer[1] != 0x20 || (int)ReadBuffer[2] != 0x4c || (int)ReadBuffer[3] != 0x4f || (int)ReadBuffer[4] != 0x45 || (int)ReadBuffer[5] != 0x4b || (int)ReadBuffer[6] != 0x1A)
+                if (ReadBuffer[0] != 0x58 || ReadBuffer[1] != 0x20 || ReadBuffer[2] != 0x4c || ReadBuffer[3] != 0x4f || ReadBuffer[4] != 0x45 || ReadBuffer[5] != 0x4b || ReadBuffer[6] != 0x1A)
                 {
                     //万が一ヘッダがない場合
                     headby.Close();
@@ -525,7 +522,7 @@ namespace SecretHolder
                 //古いXORを使うか
                 ReadBuffer = new byte[1];
                 headby.Read(ReadBuffer, 0, 1);
-                openedfile.XORError = ReadBuffer[0] == 0x00 ? true : false;
+                openedfile.XORError = ReadBuffer[0] == 0x00;
 
                 //古いコードで作られた暗号か
                 ushort BuildVer;
@@ -537,7 +534,7 @@ namespace SecretHolder
                 openedfile.AbleToDecryptVer = !NetAPI.VersionNewCheck(BuildVer);
                 ReadBuffer = new byte[1];
                 headby.Read(ReadBuffer, 0, 1);
-                openedfile.AESStreamNew = ReadBuffer[0] == 0x00 ? false : true;
+                openedfile.AESStreamNew = ReadBuffer[0] != 0x00;
 
 
                 //後々利用するため
@@ -596,7 +593,6 @@ namespace SecretHolder
 
             long NameLength = 0;
 
-            ReadBuffer = new byte[1];
             ReadBuffer = new byte[3];
             headby.Read(ReadBuffer, 0, 3);
 
@@ -713,7 +709,7 @@ namespace SecretHolder
                 ReadBuffer = new byte[7];
                 headby.Read(ReadBuffer, 0, 7);
 
-                if ((int)ReadBuffer[0] != 0x58 || (int)ReadBuffer[1] != 0x20 || (int)ReadBuffer[2] != 0x4c || (int)ReadBuffer[3] != 0x4f || (int)ReadBuffer[4] != 0x45 || (int)ReadBuffer[5] != 0x4b || (int)ReadBuffer[6] != 0x1A)
+                if (ReadBuffer[0] != 0x58 || ReadBuffer[1] != 0x20 || ReadBuffer[2] != 0x4c || ReadBuffer[3] != 0x4f || ReadBuffer[4] != 0x45 || ReadBuffer[5] != 0x4b || ReadBuffer[6] != 0x1A)
                 {
                     //万が一ヘッダがない場合
                     headby.Close();
@@ -905,7 +901,7 @@ namespace SecretHolder
                 ReadBuffer = new byte[7];
                 headby.Read(ReadBuffer, 0, 7);
 
-                if ((int)ReadBuffer[0] != 0x58 || (int)ReadBuffer[1] != 0x20 || (int)ReadBuffer[2] != 0x4c || (int)ReadBuffer[3] != 0x4f || (int)ReadBuffer[4] != 0x45 || (int)ReadBuffer[5] != 0x4b || (int)ReadBuffer[6] != 0x1A)
+                if (ReadBuffer[0] != 0x58 || ReadBuffer[1] != 0x20 || ReadBuffer[2] != 0x4c || ReadBuffer[3] != 0x4f || ReadBuffer[4] != 0x45 || ReadBuffer[5] != 0x4b || ReadBuffer[6] != 0x1A)
                 {//万が一ヘッダがない場合
                     headby.Close();
                     TargetOpen.Close();
