@@ -59,9 +59,8 @@ namespace SecretHolder
 
         public void ProcessBinary(ref byte[] ProcessedBinary, bool IsFinalBlock)
         {
-            MemoryStream msTarget;
-            msTarget = new MemoryStream(ProcessedBinary);
-            byte[] bytesCrypt = new byte[CacheSize];
+            MemoryStream msTarget = new MemoryStream(ProcessedBinary);
+            byte[] bytesCrypt;
 
             while (msTarget.Position < msTarget.Length)
             {
@@ -145,8 +144,7 @@ namespace SecretHolder
                 {
                     if (HeaderWrite)
                     {
-                        byte[] bytesFilesFlags = new byte[1];
-                        char[] FileNameChars = new char[1];
+                        char[] FileNameChars;
                         srOutput.Write(new byte[] { 137, 83, 72, 88, 32, 76, 79, 69, 75, 26 }, 0, 10); //文字"SHX LOEK"+0x1A
                         srOutput.Write(BitConverter.GetBytes(HowToCrypt.FileGroup), 0, 1);
                         srOutput.Write(BitConverter.GetBytes(HowToCrypt.PassTrueBinary), 0, 1);
@@ -167,8 +165,7 @@ namespace SecretHolder
                                 PasswordW = PasswordArray[0] + PasswordArray[1] + PasswordArray[2];
                             }
                             byte[] TempHashs = HeaderTool.GetPasswordHash(PasswordW);
-                            byte[] Wpass;
-                            Wpass = new byte[42];
+                            byte[] Wpass = new byte[42];
                             Random rdm = new Random();
                             Wpass[0] = (byte)rdm.Next(255);
                             Wpass[1] = (byte)rdm.Next(255);
@@ -260,8 +257,7 @@ namespace SecretHolder
                     CryptoStream encryptStream = new CryptoStream(srOutput, cipher.CreateEncryptor(AESKey, AESIV), CryptoStreamMode.Write);
                     try
                     {
-                        byte[] bytesCrypt = new byte[CacheSize];
-                        long lngOriLength = srInput.Length;
+                        byte[] bytesCrypt;
                         while (srInput.Position < srInput.Length)
                         {
                             Application.DoEvents();
@@ -340,8 +336,7 @@ namespace SecretHolder
                 using (srOutput)
                 using (CryptoStream decryptStream = new CryptoStream(srOutput, cipher.CreateDecryptor(AESKey, AESIV), CryptoStreamMode.Write))
                 {
-                    byte[] bytesCrypt = new byte[CacheSize];
-                    long lngOriLength = srInput.Length;
+                    byte[] bytesCrypt;
                     while (srInput.Position < srInput.Length)
                     {
                         if (srInput.Length - srInput.Position >= CacheSize)

@@ -105,8 +105,7 @@ namespace SecretHolder
         {
             HowToCrypt ReturnHTC = new HowToCrypt();
             var SHA384M = new System.Security.Cryptography.SHA384Managed();
-            byte[] RandomBinary384;
-            RandomBinary384 = SHA384M.ComputeHash(OriginalB16);
+            byte[] RandomBinary384 = SHA384M.ComputeHash(OriginalB16);
 
             ReturnHTC.ShuffleWay = HowMuchCheckDirect((OriginalHTC.PassCode1 + OriginalHTC.PassWay1 + OriginalHTC.ShuffleWay.B1 + RandomBinary384[0]), (OriginalHTC.PassCode2 + OriginalHTC.PassWay2 + OriginalHTC.ShuffleWay.B2 + RandomBinary384[1]), (OriginalHTC.PassCode3 + OriginalHTC.PassWay3 + OriginalHTC.ShuffleWay.B3 + RandomBinary384[2]), (OriginalHTC.PassCode4 + OriginalHTC.PassWay4 + OriginalHTC.ShuffleWay.B4 + RandomBinary384[3]), (OriginalHTC.PassCode5 + OriginalHTC.PassWay5 + OriginalHTC.ShuffleWay.B5 + RandomBinary384[4]), (OriginalHTC.PassCode6 + OriginalHTC.PassWay6 + OriginalHTC.ShuffleWay.B6 + RandomBinary384[5]), (OriginalHTC.PassCode7 + OriginalHTC.PassWay7 + OriginalHTC.ShuffleWay.B7 + RandomBinary384[6]), (OriginalHTC.PassCode8 + OriginalHTC.PassWay8 + OriginalHTC.ShuffleWay.B8 + RandomBinary384[7]), (OriginalHTC.PassCode9 + OriginalHTC.PassWay9 + OriginalHTC.ShuffleWay.B9 + RandomBinary384[8]), (OriginalHTC.PassCode10 + OriginalHTC.PassWay10 + OriginalHTC.ShuffleWay.B10 + RandomBinary384[9]), (OriginalHTC.PassCode11 + OriginalHTC.PassWay11 + OriginalHTC.ShuffleWay.B11 + RandomBinary384[10]), (OriginalHTC.PassCode12 + OriginalHTC.PassWay12 + OriginalHTC.ShuffleWay.B12 + RandomBinary384[11]), (OriginalHTC.PassCode13 + OriginalHTC.PassWay13 + OriginalHTC.ShuffleWay.B13 + RandomBinary384[12]), (OriginalHTC.PassCode14 + OriginalHTC.PassWay14 + OriginalHTC.ShuffleWay.B14 + RandomBinary384[13]), (OriginalHTC.PassCode15 + OriginalHTC.PassWay15 + OriginalHTC.ShuffleWay.B15 + RandomBinary384[14]), (OriginalHTC.PassCode16 + OriginalHTC.PassWay16 + OriginalHTC.ShuffleWay.B16 + RandomBinary384[15]));
 
@@ -311,7 +310,7 @@ namespace SecretHolder
             long Count = 0;
             Binarys16 CalBinary = new Binarys16();
 
-            while (Count <= (TargetBinary.Length - 1 + 1) / 16 - 1)
+            while (Count <= TargetBinary.Length / 16 - 1)
             {
                 CalBinary = BinaryShuffle(true,
                     CBCData.ShuffleWay,

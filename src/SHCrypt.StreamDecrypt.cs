@@ -51,9 +51,7 @@ namespace SecretHolder
                 boolToXORWaya = HowToCrypt.XORDo[PhaseNumF0];
 
 
-                long lngOriLength = fstreamTarget.Length;
-
-                byte[] bytesCrypt = new byte[CacheSize];
+                byte[] bytesCrypt;
 
                 while (fstreamTarget.Position < fstreamTarget.Length)
                 {

@@ -157,12 +157,10 @@ namespace SecretHolder
                 bool CalDo = HowToCrypt.CalDo[PhaseNumF0];
                 bool ShuffleDo = HowToCrypt.ShuffleDo[PhaseNumF0];
                 bool XORDo = HowToCrypt.XORDo[PhaseNumF0];
-                long Formlength = FSR.Length;
                 byte[] CacheBytes;
-                CacheBytes = new Byte[CacheSize];
                 while (FSR.Position < FSR.Length)
                 {
-                    if (FSR.Length - FSR.Position >= 1048576)
+                    if (FSR.Length - FSR.Position >= CacheSize)
                     {
                         CacheBytes = new Byte[CacheSize];
                         FSR.Read(CacheBytes, 0, CacheSize);
