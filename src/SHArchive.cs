@@ -325,7 +325,7 @@ namespace SecretHolder
                 ArchiveFile.Read(buffer, 0, 4);
                 PathLength = BitConverter.ToInt32(buffer, 0);
                 buffer = new byte[PathLength];
-                ArchiveFile.Read(buffer, 0, (int)(PathLength));
+                ArchiveFile.Read(buffer, 0, PathLength);
                 try
                 {
                     TFilePath = System.Text.Encoding.Default.GetString(buffer);
@@ -388,7 +388,7 @@ namespace SecretHolder
                     i = 0;
                     while (i < TFileLength)
                     {
-                        if (TFileLength - i >= (long)(5242880))
+                        if (TFileLength - i >= 5242880)
                         {//5M以上の場合
                             buffer = new byte[5242880];
                         }
@@ -420,10 +420,6 @@ namespace SecretHolder
             ArchiveFile.Close();
             ProgressForm.Close();
         }
-        /// <summary>
-        /// 渡された文字列が何文字プラスされているか返します
-        /// </summary>
-        /// <param name="TargetFullPath">調査する文字列</param>
         private static bool IsInsideFolder(string BaseFullPath, string TargetPath)
         {
             try
@@ -436,6 +432,10 @@ namespace SecretHolder
                 return false;
             }
         }
+        /// <summary>
+        /// 渡された文字列が何文字プラスされているか返します
+        /// </summary>
+        /// <param name="TargetFullPath">調査する文字列</param>
         public static int BaseStrLong(string TargetFullPath)
         { 
             string[] TFNPath = TargetFullPath.Split(new char[]{'\\', Path.DirectorySeparatorChar});
